@@ -1,0 +1,71 @@
+using System;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.CVE.Data.TwelveD;
+
+namespace Autodesk.Civil.TwelveD;
+
+public partial class ImportForm
+{
+    private string SanitizeText(string text)
+    {
+        text = text.Replace("\\n", "\\P");
+        text = text.Replace("\\t", " ");
+        text = text.Replace("\\\"", "\"");
+        return text;
+    }
+
+    private bool BuildText(StringModel mdl, StringText elm)
+    {
+        bool result = false;
+        Database db =
+            Application.DocumentManager.MdiActiveDocument.Database;
+        using (Transaction tr = db.TransactionManager.StartTransaction())
+        {
+            try
+            {
+                if (tr.GetObject(db.BlockTableId, OpenMode.ForRead) is BlockTable bt
+                    && tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite) is BlockTableRecord btr)
+                {
+                    var mtext = new MText();
+                    mtext.Layer = GetOrCreateLayer(mdl, elm, Gio.OptionsImport);
+                    mtext.Location = new Point3d(elm.Coordinate.X, elm.Coordinate.Y, elm.Coordinate.Z);
+                    mtext.TextHeight = elm.Size;
+                    mtext.Rotation = elm.Angle * (Math.PI / 180);
+                    mtext.Attachment = elm.Justification switch
+                    {
+                        TextJustification.Centre => AttachmentPoint.MiddleCenter,
+                        TextJustification.Left => AttachmentPoint.BottomLeft,
+                        TextJustification.Right => AttachmentPoint.BottomRight,
+                        TextJustification.Bottom => AttachmentPoint.BottomCenter,
+                        TextJustification.Top => AttachmentPoint.TopCenter,
+                        _ => AttachmentPoint.BottomLeft
+                    };
+
+                    mtext.Contents = SanitizeText(elm.Text);
+                    ObjectId textId = btr.AppendEntity(mtext);
+                    tr.AddNewlyCreatedDBObject(mtext, true);
+                    tr.Commit();
+                    if (textId != ObjectId.Null && Gio.OptionsImport.AddXRecordData &&
+                        AssignExtendedData(textId, mdl, elm, Gio.OptionsImport) == false)
+                    {
+                        elm.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
+                        result = true;
+                    }
+                }
+                else
+                {
+                    tr.Abort();
+                    result = true;
+                }
+            }
+            catch
+            {
+                tr.Abort();
+                result = true;
+            }
+        }
+        return !result;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Autodesk.Civil.TwelveDExport;
+
+internal enum ProspectorNodeState
+{
+	Checked,
+	UnChecked,
+	TriState
+}

@@ -1,0 +1,103 @@
+namespace Autodesk.Civil.TwelveDExport;
+
+public enum RegistryHive
+{
+	DD,
+	HKCR,
+	HKCC,
+	HKCU,
+	HKLM,
+	HKU
+}
+public enum ExportElementType
+{
+	Undefined,
+	NodeParent,
+	NodeFlag,
+	C3DAlignment,
+	CorridorStrip,
+	CorridorStation,
+	C3DPoints,
+	C3DPointGroup,
+	C3DSurface,
+	C3DSite,
+	C3DCorridor,
+	C3DBaseLine,
+	C3DBaseBaseLine,
+	C3DOffsetBaseLines,
+	C3DOffsetBaseLine,
+	C3DHardcodedOffsetBaseLine,
+	C3DBaseLineRegion,
+	C3DBaseLineFeatureLines,
+	C3DFeatureLinesCol,
+	C3DFeatureLines,
+	C3DFeatureLine,
+	C3DSubAssembly,
+	C3DAssembly,
+	C3DAppliedAssemblies,
+	C3DAppliedAssembly,
+	C3DAppliedSubAssemblies,
+	C3DAppliedSubAssembly,
+	C3DCalculatedLink,
+	C3DRoadwayLink,
+	C3DCalculatedShape,
+	C3DRoadwayShape,
+	C3DPipeNetwork
+}
+public enum ExportSurfaceType
+{
+	Undefined,
+	Tin,
+	TinVolume,
+	Grid,
+	GridVolume
+}
+public enum AlignmentSpiralTypes
+{
+	Clothoid,
+	JapCubic,
+	SineHalfWave,
+	Bloss,
+	CubicParabola,
+	Sinusoidal,
+	BiQuadratic
+}
+public enum PipeExportProperties
+{
+	EnergyGradeLineDown,
+	EnergyGradeLineUp,
+	HydraulicGradeLineDown,
+	HydraulicGradeLineUp,
+	InnerDiameterOrWidth,
+	InnerHeight,
+	InvertDown,
+	InvertUp,
+	Length2D,
+	Length3D,
+	MaximumCover,
+	MinimumCover,
+	Name,
+	OuterDiameterOrWidth,
+	OuterHeight,
+	PartSizeName,
+	Radius,
+	Slope,
+	WallThickness,
+	PartDescription
+}
+public enum StructureExportProperties
+{
+	ConnectedPipesCount,
+	OuterDiameterOrWidth,
+	Easting,
+	InnerDiameterOrWidth,
+	InnerLength,
+	Name,
+	Northing,
+	RimElevation,
+	OuterHeight,
+	PartSizeName,
+	SumpDepth,
+	SumpElevation,
+	PartDescription
+}

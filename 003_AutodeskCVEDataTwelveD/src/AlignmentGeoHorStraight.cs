@@ -1,0 +1,18 @@
+using Autodesk.BELROLIO.String.HorizontalGeometry;
+
+namespace Autodesk.CVE.Data.TwelveD
+{
+    /// <summary>
+    /// This type contains the default values to be applied to a horizontal straight geometry instance.
+    /// </summary>
+    public class AlignmentGeoHorStraight : AlignmentGeoHor
+    {
+        public override AlignmentGeoHorType HorizontalType
+        {
+            get
+            {
+                return AlignmentGeoHorType.Straight;
+            }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Text;
+using Ignytion.Math.Core;
+
+namespace Autodesk.CVE.Data.TwelveDExport
+{
+    public class TwelveDVerticalAlignmentEntityCurveSymmetricParabola : TwelveDVerticalAlignmentEntity
+    {
+        public Vec2D Station { get; set; }
+        public Vec2D Elevation { get; set; }
+        public double Length { get; set; }
+        public double Radius { get; set; }
+        public double K { get; set; }
+        public double M { get; set; }
+        public double PviStation { get; set; }
+        public double PviElevation { get; set; }
+
+        public override TwelveDVerticalAlignmentEntityType EntityType
+        {
+            get { return TwelveDVerticalAlignmentEntityType.CurveSymmetricParabola; }
+        }
+
+        public override string GetTangentPointOutputChunk(string indentSpace)
+        {
+            StringBuilder sb = new();
+            // Round to 7 decimals if near 0.
+            double chainageRoundedValue = Station[0];
+            if (Station[0] < 0.1f && Station[0] > -0.1f)
+            {
+                chainageRoundedValue = Math.Round(Station[0], 7);
+            }
+            sb.AppendFormat("{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
+            return sb.ToString();
+        }
+
+        public override string GetEntityOutputChunk(string indentSpace)
+        {
+            StringBuilder sb = new();
+            sb.AppendFormat("{0}    parabola {1}\r\n", indentSpace, "{");
+            sb.AppendFormat("{0}      chainage {1}\r\n", indentSpace, PviStation);
+            sb.AppendFormat("{0}      height {1}\r\n", indentSpace, PviElevation);
+            sb.AppendFormat("{0}    {1}\r\n", indentSpace, "}");
+            return sb.ToString();
+        }
+
+        public override void Clear(bool clearListItems)
+        {
+        }
+    }
+}
