@@ -1,4 +1,3 @@
-using Autodesk.BELROLIO.String.HorizontalGeometry;
 
 namespace Autodesk.CVE.Data.TwelveD
 {

@@ -1,4 +1,3 @@
-using Autodesk.BELROLIO.String.VerticalGeometry;
 
 namespace Autodesk.CVE.Data.TwelveD
 {

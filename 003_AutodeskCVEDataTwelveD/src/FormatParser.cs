@@ -8,7 +8,6 @@
  * times, optionally drops duplicates and clears both collections. Malformed input is recorded
  * through StoreBadToken, and parsing continues past it.
  */
-using Autodesk.CVE.Core;
 
 using System;
 using System.Collections.Generic;

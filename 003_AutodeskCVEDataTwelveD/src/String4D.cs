@@ -3,7 +3,6 @@ namespace Autodesk.CVE.Data.TwelveD
     using System.Collections;
     using System.Collections.Generic;
     using System.Text;
-    using Autodesk.CVE.Ignytion.Core;
     using Ignytion.Math.Core;
     using Ignytion.Math.Geometry2D;
 

@@ -9,11 +9,9 @@ using System;
 using System.Linq;
 using System.Text;
 
-using Autodesk.CVE.StandardTypes;
 using Autodesk.CVE.Data.TwelveD;
 
 using Ignytion.Math;
-using Ignytion.Math.Version;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 

@@ -1,4 +1,3 @@
-using Autodesk.BELROLIO.String.Extensions;
 using System.Linq;
 using System.Text;
 

@@ -1,4 +1,3 @@
-using Autodesk.CVE.Data.TwelveD.Internal;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using AlroLor;
 
 namespace Autodesk.CVE.Data.TwelveD
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using System.Text;
-using AlroLor;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 

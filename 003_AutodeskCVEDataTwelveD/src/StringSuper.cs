@@ -2375,7 +2375,7 @@ public class StringSuper : StringElement
                     {
                         case "TYPE":
                             spiral.SpiralType = parser.HandOffKeyValPairKeywordSpiralType(nextToken);
-                            if (spiral.SpiralType != SpiralType.None)
+                            if (spiral.SpiralType != SpiralType.Unknown)
                             {
                                 spiral.ReadSpiralTypeName = true;
                             }

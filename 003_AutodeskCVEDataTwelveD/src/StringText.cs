@@ -1,5 +1,4 @@
 using System.Text;
-using Autodesk.CVE.Data.Base;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 

@@ -1,4 +1,3 @@
-using Autodesk.BELROLIO.String.Extensions;
 
 namespace Autodesk.CVE.Data.TwelveD
 {

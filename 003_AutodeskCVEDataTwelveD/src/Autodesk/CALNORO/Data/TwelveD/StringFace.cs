@@ -4,7 +4,7 @@ using System.Text;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 
-namespace Autodesk.CALNORO.Data.TwelveD
+namespace Autodesk.CVE.Data.TwelveD
 {
     /// <summary>Defines a StringFace element for the 12D file format.</summary>
     public class StringFace : StringElement

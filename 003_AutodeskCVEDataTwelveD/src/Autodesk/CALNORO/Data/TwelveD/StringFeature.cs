@@ -3,7 +3,7 @@ using System.Text;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 
-namespace Autodesk.CALNORO.Data.TwelveD
+namespace Autodesk.CVE.Data.TwelveD
 {
     public class StringFeature : StringElement
     {
