@@ -1030,11 +1030,14 @@ namespace Autodesk.CVE.Data.TwelveD
 		public FormatToken HandOffKeyValPairKeywordStringConvertible(FormatToken keywordToken, FormatTokenKind kind)
 		{
 			// Peek examines the value without consuming it. On success Next then consumes the same
-			// token, so a valid value is removed from the input exactly once.
+			// token, so a valid value is removed from the input exactly once. A bad value is only
+			// recorded: nothing was consumed, and the enclosing block scan goes on from here.
 			FormatToken valueToken = _tokenizer.Peek();
 			if (!valueToken.IsKindStringConvertible)
 			{
-				HandleUnexpectedToken(valueToken, Localizer.GetString("TokErrNotStringConvertible"));
+				valueToken.IsUnexpected = true;
+				valueToken.ErrorCondition = Localizer.GetString("TokErrNotStringConvertible");
+				StoreBadToken(valueToken);
 				return null;
 			}
 
@@ -1662,7 +1665,7 @@ namespace Autodesk.CVE.Data.TwelveD
 			if (typeToken.SpecificKind == FormatTokenKind.StringTypeDefinitionUnsupported)
 			{
 				typeToken.ErrorCondition = string.Format(Localizer.GetString("TokErrUnsupportedStringTypeFound"), typeToken.Line, typeToken.Column);
-				StoreBadToken(stringKeywordToken);
+				StoreBadToken(typeToken);
 				dataBlockStart = _tokenizer.Peek();
 				if (dataBlockStart.Kind != FormatTokenKind.DataBlockStart)
 				{
@@ -1681,6 +1684,7 @@ namespace Autodesk.CVE.Data.TwelveD
 					StoreBadToken(stringKeywordToken);
 				}
 
+				_tokenizer.UndoEnd();
 				return false;
 			}
 

@@ -172,7 +172,7 @@ namespace Autodesk.CVE.Data.TwelveD
         {
             double val = 0;
 
-            if ( !double.TryParse( RawValue, out val ) )
+            if ( !double.TryParse( RawValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val ) )
             {
                 FailedConversion = true;
                 return false;

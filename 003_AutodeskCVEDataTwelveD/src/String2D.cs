@@ -252,6 +252,7 @@ namespace Autodesk.CVE.Data.TwelveD
                                         if (over != null)
                                         {
                                             Z = over.NumericalValue;
+                                            ReadZ = true;
                                         }
                                         // else intentionally dropped token
                                     }

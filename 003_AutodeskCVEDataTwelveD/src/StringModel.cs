@@ -116,7 +116,7 @@ namespace Autodesk.CVE.Data.TwelveD
         }
 
         /// <summary>
-        /// true gives only the valid, supported elements' items; false gives one item per element
+        /// true gives only the valid, supported, available elements' items; false gives one item per element
         /// in list order.
         /// </summary>
         public ListViewItem[] GetElementListItems(bool validOnly)
@@ -136,7 +136,7 @@ namespace Autodesk.CVE.Data.TwelveD
             int i = 0;
             foreach (var elm in _elements)
             {
-                if (elm.IsValid && elm.IsSupported)
+                if (elm.IsValid && elm.IsSupported && !elm.IsUnavailable)
                 {
                     // The entry is whatever ListItem the element holds, which may be null if none
                     // was assigned.
@@ -217,9 +217,9 @@ namespace Autodesk.CVE.Data.TwelveD
                 IsValid = false;
                 return IsValid;
             }
-            // Example: 4 elements with 1 invalid and none unsupported or unavailable give 1 < 4,
+            // Example: 4 elements with 1 invalid and none unsupported or unavailable leave 3 valid,
             // so Status is Mixed and IsValid stays true.
-            if (InvalidElementCount + UnsupportedElementCount + UnavailableElementCount < _elements.Count)
+            if (ValidSupportedElementCount > 0)
             {
                 Status = StringModelStatus.Mixed;
             }

@@ -1,4 +1,4 @@
-namespace Autodesk.CALNORO.Data.TwelveDExport
+namespace Autodesk.CVE.Data.TwelveDExport
 {
     using System.Globalization;
     using System.Reflection;

@@ -3,8 +3,9 @@ using System.IO;
 using System.Text;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
+using Autodesk.CVE.Data.TwelveD;
 
-namespace Autodesk.CALNORO.Data.TwelveDExport;
+namespace Autodesk.CVE.Data.TwelveDExport;
 
 public class TwelveDDrainageString : TwelveDElement
 {

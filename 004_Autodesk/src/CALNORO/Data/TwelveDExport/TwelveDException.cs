@@ -5,7 +5,7 @@ using System.Security.Permissions;
 using System.Text;
 using System.Runtime.Serialization;
 
-namespace Autodesk.CALNORO.Data.TwelveDExport
+namespace Autodesk.CVE.Data.TwelveDExport
 {
     /// <summary>
     /// Represents errors that occur during execution of a particular 12d data import/export

@@ -1,6 +1,6 @@
 using System;
 
-namespace Autodesk.CALNORO.Data.TwelveDExport
+namespace Autodesk.CVE.Data.TwelveDExport
 {
     /// <summary>
     /// Data concerning an error which occurred during export to 12d geometry

@@ -1,6 +1,6 @@
 using System;
 
-namespace Autodesk.CALNORO.Data.TwelveDExport
+namespace Autodesk.CVE.Data.TwelveDExport
 {
     /// <summary>
     /// Data concerning the location and progress of a 12d export

@@ -5,7 +5,7 @@ using System.Text;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 
-namespace Autodesk.CALNORO.Data.TwelveDExport;
+namespace Autodesk.CVE.Data.TwelveDExport;
 
 public class TwelveDSuperString : TwelveDElement
 {
@@ -35,7 +35,7 @@ public class TwelveDSuperString : TwelveDElement
                 return false;
             }
 
-            if ((_records[0].X == _records[^1].X) && (_records[0].Y == _records[^1].Y) && (_records[0].Z == _records[^1].Z))
+            if ((_records[0].X == _records[_records.Count - 1].X) && (_records[0].Y == _records[_records.Count - 1].Y) && (_records[0].Z == _records[_records.Count - 1].Z))
             {
                 return true;
             }

@@ -4,7 +4,7 @@ using System.Text;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 
-namespace Autodesk.CALNORO.Data.TwelveDExport;
+namespace Autodesk.CVE.Data.TwelveDExport;
 
 public class TwelveDTinBreaklineEdge
 {

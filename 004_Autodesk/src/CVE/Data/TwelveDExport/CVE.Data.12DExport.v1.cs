@@ -208,8 +208,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             }
 
             // used for calculating writing progress
-            var percentCount = 100f / totalElementCount;
-            var currentCount = 0f;
+            var currentCount = 0;
 
             OpenFile();
             // A null header comment writes nothing, because StreamWriter ignores a null string.
@@ -240,10 +239,10 @@ namespace Autodesk.CVE.Data.TwelveDExport
                         continue;
                     }
 
-                    // The running total is a float and is cast down only when reported, so
-                    // fractional shares are not lost between elements.
-                    currentCount = currentCount + percentCount;
-                    FireWriteProgressEvent((int)currentCount, twelveDModel.Name, tweleveDElement.Name);
+                    // The percentage is worked out from the count of written elements, so the
+                    // last element reports exactly 100.
+                    currentCount++;
+                    FireWriteProgressEvent((int)(currentCount * 100L / totalElementCount), twelveDModel.Name, tweleveDElement.Name);
 
                     // The flag is set on each element right before it writes, so a change to
                     // ExportUpperCase between calls to WriteData takes effect.
@@ -275,8 +274,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
                         continue;
                     }
 
-                    currentCount = currentCount + percentCount;
-                    FireWriteProgressEvent((int)currentCount, twelveDModel.Name, tweleveDElement.Name);
+                    currentCount++;
+                    FireWriteProgressEvent((int)(currentCount * 100L / totalElementCount), twelveDModel.Name, tweleveDElement.Name);
 
                     tweleveDElement.OutputUpperCase = ExportUpperCase;
                     tweleveDElement.Write(_fileWriter);

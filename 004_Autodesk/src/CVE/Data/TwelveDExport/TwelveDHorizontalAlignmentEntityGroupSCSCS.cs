@@ -158,7 +158,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
         /// <value>
         /// The type.
         /// </value>
-        public override TwelveDHorizontalAlignmentEntityType EntityType => TwelveDHorizontalAlignmentEntityType.SpiralCurveSpiralSpiralCurveSpiralGroup;
+        public override TwelveDHorizontalAlignmentEntityType EntityType => TwelveDHorizontalAlignmentEntityType.SpiralCurveSpiralCurveSpiralGroup;
 
         #endregion
 
