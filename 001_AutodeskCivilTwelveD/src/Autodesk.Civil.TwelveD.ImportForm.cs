@@ -5,14 +5,11 @@ using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.Windows;
-using CVE.Data._12D;
+using Properties = Autodesk.Civil.TwelveDExport.Properties;
 using System.Windows.Forms;
 using Autodesk.Civil.DatabaseServices;
 using Autodesk.Civil.DatabaseServices.Styles;
-using Autodesk.Aec.DatabaseServices;
 
 using Ignytion.Math;
 
@@ -641,7 +638,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _miSelectAllStringsInModel
             // 
-            this._miSelectAllStringsInModel.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_Mask_Add;
+            this._miSelectAllStringsInModel.Image = Properties.Resources.Select_Mask_Add;
             this._miSelectAllStringsInModel.Name = "_miSelectAllStringsInModel";
             this._miSelectAllStringsInModel.Size = new System.Drawing.Size(412, 32);
             this._miSelectAllStringsInModel.Text = "Select all strings in the selected model";
@@ -649,7 +646,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _miDeselectAllStringsInModel
             // 
-            this._miDeselectAllStringsInModel.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_Mask_Remove;
+            this._miDeselectAllStringsInModel.Image = Properties.Resources.Select_Mask_Remove;
             this._miDeselectAllStringsInModel.Name = "_miDeselectAllStringsInModel";
             this._miDeselectAllStringsInModel.Size = new System.Drawing.Size(412, 32);
             this._miDeselectAllStringsInModel.Text = "Deselect all strings in the selected model";
@@ -662,7 +659,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _miSelectAllModels
             // 
-            this._miSelectAllModels.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_All;
+            this._miSelectAllModels.Image = Properties.Resources.Select_All;
             this._miSelectAllModels.Name = "_miSelectAllModels";
             this._miSelectAllModels.Size = new System.Drawing.Size(412, 32);
             this._miSelectAllModels.Text = "Select all models and strings";
@@ -670,7 +667,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _miDeselectAllModels
             // 
-            this._miDeselectAllModels.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_None;
+            this._miDeselectAllModels.Image = Properties.Resources.Select_None;
             this._miDeselectAllModels.Name = "_miDeselectAllModels";
             this._miDeselectAllModels.Size = new System.Drawing.Size(412, 32);
             this._miDeselectAllModels.Text = "Deselect all models and strings";
@@ -732,7 +729,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _miSelectAllElements
             // 
-            this._miSelectAllElements.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_All;
+            this._miSelectAllElements.Image = Properties.Resources.Select_All;
             this._miSelectAllElements.Name = "_miSelectAllElements";
             this._miSelectAllElements.Size = new System.Drawing.Size(238, 32);
             this._miSelectAllElements.Text = "Select all strings";
@@ -740,7 +737,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _miDeselectAllElements
             // 
-            this._miDeselectAllElements.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_None;
+            this._miDeselectAllElements.Image = Properties.Resources.Select_None;
             this._miDeselectAllElements.Name = "_miDeselectAllElements";
             this._miDeselectAllElements.Size = new System.Drawing.Size(238, 32);
             this._miDeselectAllElements.Text = "Deselect all strings";
@@ -785,7 +782,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             // _tsbOpen
             // 
-            this._tsbOpen.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Folder;
+            this._tsbOpen.Image = Properties.Resources.Folder;
             this._tsbOpen.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbOpen.Name = "_tsbOpen";
             this._tsbOpen.Size = new System.Drawing.Size(84, 29);
@@ -834,7 +831,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // _tsbSelectElementsByType
             // 
             this._tsbSelectElementsByType.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._tsbSelectElementsByType.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_Mask_Add;
+            this._tsbSelectElementsByType.Image = Properties.Resources.Select_Mask_Add;
             this._tsbSelectElementsByType.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbSelectElementsByType.Name = "_tsbSelectElementsByType";
             this._tsbSelectElementsByType.Size = new System.Drawing.Size(34, 29);
@@ -844,7 +841,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // _tsbDeselectElementsByType
             // 
             this._tsbDeselectElementsByType.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._tsbDeselectElementsByType.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_Mask_Remove;
+            this._tsbDeselectElementsByType.Image = Properties.Resources.Select_Mask_Remove;
             this._tsbDeselectElementsByType.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbDeselectElementsByType.Name = "_tsbDeselectElementsByType";
             this._tsbDeselectElementsByType.Size = new System.Drawing.Size(34, 29);
@@ -873,7 +870,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // _tsbSelectElementsByMask
             // 
             this._tsbSelectElementsByMask.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._tsbSelectElementsByMask.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_Mask_Add;
+            this._tsbSelectElementsByMask.Image = Properties.Resources.Select_Mask_Add;
             this._tsbSelectElementsByMask.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbSelectElementsByMask.Name = "_tsbSelectElementsByMask";
             this._tsbSelectElementsByMask.Size = new System.Drawing.Size(34, 29);
@@ -883,7 +880,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // _tsbDeselectElementsByMask
             // 
             this._tsbDeselectElementsByMask.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._tsbDeselectElementsByMask.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Select_Mask_Remove;
+            this._tsbDeselectElementsByMask.Image = Properties.Resources.Select_Mask_Remove;
             this._tsbDeselectElementsByMask.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbDeselectElementsByMask.Name = "_tsbDeselectElementsByMask";
             this._tsbDeselectElementsByMask.Size = new System.Drawing.Size(34, 29);
@@ -894,7 +891,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             this._tsbHideBadElements.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
             this._tsbHideBadElements.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._tsbHideBadElements.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Invalid_Show;
+            this._tsbHideBadElements.Image = Properties.Resources.Invalid_Show;
             this._tsbHideBadElements.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbHideBadElements.Name = "_tsbHideBadElements";
             this._tsbHideBadElements.Size = new System.Drawing.Size(34, 29);
@@ -912,7 +909,7 @@ public partial class ImportForm : System.Windows.Forms.Form
             // 
             this._tsbHideBadModels.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
             this._tsbHideBadModels.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this._tsbHideBadModels.Image = global::Autodesk.Civil.TwelveD.Properties.Resources.Invalid_Show;
+            this._tsbHideBadModels.Image = Properties.Resources.Invalid_Show;
             this._tsbHideBadModels.ImageTransparentColor = System.Drawing.Color.Magenta;
             this._tsbHideBadModels.Name = "_tsbHideBadModels";
             this._tsbHideBadModels.Size = new System.Drawing.Size(34, 29);

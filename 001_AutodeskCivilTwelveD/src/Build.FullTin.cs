@@ -9,9 +9,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.CVE.Data.TwelveD;
-using Autodesk.CVE.GUI;
 using Ignytion.Math.Core;
-using Ignytion.Math.Vector;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Autodesk.Civil.TwelveD;
@@ -79,7 +77,7 @@ public partial class ImportForm
                 }
                 break;
 
-            case SurfaceCreationType.PointsPEN:
+            case SurfaceCreationType.PointFiles:
                 string docName = Path.GetFileNameWithoutExtension(Path.Combine(Gio.BelretecDoc.Path, Gio.BelretecDoc.Name));
                 string fileName = Path.Combine(Gio.OptionsImport.PointFilesPath,
                     $"{docName} {mdl.Name}[{elm.Name}].{_currentPenzFileNumber}.txt");

@@ -35,10 +35,10 @@ public partial class ImportForm
                     mtext.Rotation = elm.Angle * (Math.PI / 180);
                     mtext.Attachment = elm.Justification switch
                     {
-                        TextJustification.Centre => AttachmentPoint.MiddleCenter,
-                        TextJustification.Left => AttachmentPoint.BottomLeft,
+                        TextJustification.Center => AttachmentPoint.MiddleCenter,
+                        TextJustification.BottomLeft => AttachmentPoint.BottomLeft,
                         TextJustification.Right => AttachmentPoint.BottomRight,
-                        TextJustification.Bottom => AttachmentPoint.BottomCenter,
+                        TextJustification.Middle => AttachmentPoint.BottomCenter,
                         TextJustification.Top => AttachmentPoint.TopCenter,
                         _ => AttachmentPoint.BottomLeft
                     };

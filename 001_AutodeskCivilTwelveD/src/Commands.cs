@@ -14,6 +14,7 @@ using BelretecApp = Autodesk.BELRETEC.Interop.UiLand.BelretecApplication;
 using BelretecRoadwayApp = Autodesk.BELRETEC.Interop.UiRoadway.BelretecRoadwayApplication;
 using BelretecSurveyApp = Autodesk.BELRETEC.Interop.UiSurvey.BelretecSurveyApplication;
 using BelretecPipeApp = Autodesk.BELRETEC.Interop.UiPipe.BelretecPipeApplication;
+using Exception = System.Exception;
 
 using Autodesk.CVE.Data.TwelveD;
 
@@ -25,6 +26,7 @@ namespace Autodesk.Civil.TwelveD
   public class Commands
   {
     // As macro call
+    [CommandMethod("Macro12dImport")]
     public static void Macro12dImport() { RunCommand("12dImport"); }
 
     [CommandMethod("12dImport")]
@@ -331,9 +333,9 @@ namespace Autodesk.Civil.TwelveD
     public string SiteToAssign { get; set; }                  // Site name to assign to point groups
     public string SiteWithVariables { get; set; }             // Site with variables to assign to point group over-rides SiteToAssign
 
-    private AlignmentStyles _alignmentStyle = AlignmentStyles.Line; 
+    private AlignmentStyles _alignmentStyle = AlignmentStyles.Fixed; 
     public AlignmentStyles AlignmentStyle { get { return _alignmentStyle; } set { _alignmentStyle = value; } }   // Whether to create line or arc in alignment
-    private AlignmentSpiralTypes _alignmentSpiralType = AlignmentSpiralTypes.Spiral; 
+    private AlignmentSpiralTypes _alignmentSpiralType = AlignmentSpiralTypes.Clothoid; 
     public AlignmentSpiralTypes AlignmentSpiralType { get { return _alignmentSpiralType; } set { _alignmentSpiralType = value; } } // Whether and how to create spiral between entities 
     public string AlignmentStyleName { get; set; }            // Name of the style to apply to the alignment upon creation
     public string AlignmentLabelStyleName { get; set; }       // Name of the label style to apply to the alignment upon creation

@@ -17,7 +17,6 @@ using Ignytion.Math.Core;
 
 using App = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using ATT = Autodesk.AutoCAD.Geometry.Tolerance;
-using LstPrc = Autodesk.CVE.Data.TwelveD.ListingProcessorRegistry;
 
 namespace Autodesk.Civil.TwelveD
 {

@@ -11,12 +11,8 @@
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.Aec.DatabaseServices;
 using Autodesk.Civil.DatabaseServices;
 using Autodesk.Civil.DatabaseServices.Styles;
-using CVE.Data.TwelveD;
-using CVE.Data.TwelveD.Exceptions;
-using CVE.Data.TwelveD.Model;
 using Ignytion.Math;
 using Microsoft.Win32;
 using System;
@@ -55,7 +51,7 @@ namespace Autodesk.Civil.TwelveD
                 return;
             }
 
-            Dictionary<ObjectId, string> pipePartFamilies = this.GetPipePartFamiliesFromPartsList(tm, partsList);
+            Dictionary<ObjectId, string> pipePartFamilies = GetPipePartFamiliesFromPartsList(tm, partsList);
             // The handler is detached while the data source and selection are replaced, so that
             // rebinding and forcing index 0 do not fire _cbPartFamilyPipes_SelectedIndexChanged.
             // It is attached again at the end.

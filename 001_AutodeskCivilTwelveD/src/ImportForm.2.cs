@@ -234,6 +234,7 @@ namespace Autodesk.Civil.TwelveD
             if (!_allowFormClosing)
             {
                 e.Cancel = true;
+                return;
             }
 
             ImportOptionsToRegistry();

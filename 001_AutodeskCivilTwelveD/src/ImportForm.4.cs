@@ -8,11 +8,9 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Autodesk.CVE.Data.TwelveD;
-using Autodesk.CVE.Validation.TwelveD;
 using Autodesk.Civil.ApplicationServices;
 using Autodesk.Civil.DatabaseServices;
-using Autodesk.Civil.ToolkitExtension.TwelveD;
-using Autodesk.Civil.Land.Database.Import.BasicImport;
+using Properties = Autodesk.Civil.TwelveDExport.Properties;
 
 namespace Autodesk.Civil.TwelveD
 {
@@ -265,8 +263,8 @@ namespace Autodesk.Civil.TwelveD
                         _statusLabel.Text = _selectedModel.ErrorCondition;
                         switch (_selectedModel.Status)
                         {
-                            case StringModelStatus.NoIdFound:
-                            case StringModelStatus.OutOfIdRange:
+                            case StringModelStatus.Empty:
+                            case StringModelStatus.AllUnsupported:
                                 _statusLabel.ForeColor = Color.Blue;
                                 break;
                             default:
@@ -566,7 +564,7 @@ namespace Autodesk.Civil.TwelveD
                                           where (c.elm.IsValidRead && c.elm.IsSelected)
                                           select c.elm)
             {
-                if (!elm.CanBuild(BuildTargetType.Object))
+                if (!elm.CanBuild(BuildTargetType.AutodeskCivil3D))
                 {
                     elm.IsValid = false;
                 }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using Autodesk.BELRETEC.Interop.BelretecDb;
 using Autodesk.BELRETEC.Interop.Land;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -15,37 +14,12 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.CVE.Data.TwelveD;
 using AcDb = Autodesk.AutoCAD.DatabaseServices;
-using Laa = Autodesk.BELRETEC.Interop.UiLand.LandAppAddInClass;
-using Ldd = Autodesk.BELRETEC.Interop.UiLand.LocateDrawDispatcher;
+using Application = System.Windows.Forms.Application;
 
 
 namespace Autodesk.Civil.TwelveD {
 	
 	public partial class ImportForm : Form {
-		private const double DefaultNullValue = -999.00;
-
-		private bool _hideBadElements;
-		private bool _hideBadModels;
-		private bool _updatingElements;
-		private int _buildFailureCount;
-		private DateTime _dateStamp;
-		private StatusStrip _statusStrip;
-		private ToolStripStatusLabel _statusLabel;
-		private ToolStripProgressBar _progressBar;
-		private ListView _lvModels;
-		private ListView _lvElements;
-		private CheckBox _cbUsePipeAttribs;
-		private CheckBox _cbUseStructureAttribs;
-
-		private readonly StringModelContainer _modelContainer;
-
-		private bool _allowFormClosing;
-
-		private readonly Color _unsupportedModelColor;
-
-		private readonly System.Collections.Hashtable _layerNameCache;
-		private readonly System.Collections.Hashtable _surfaceStyleNameCache;
-		private List<string> _alignmentsWithProfilesNames;
 
 		private void _lvElements_SelectedIndexChanged(object sender, EventArgs e) {
 			if (_lvElements.SelectedItems.Count != 1) return;
@@ -184,14 +158,14 @@ namespace Autodesk.Civil.TwelveD {
 			if (!mdl.IsValid) li.ForeColor = Color.LightGray;
 
 			switch (mdl.Status) {
-				case StringModelStatus.Valid: li.ImageIndex = 1; break;
-				case StringModelStatus.OnlyUnsupported:
+				case StringModelStatus.Ok: li.ImageIndex = 5; break;
+				case StringModelStatus.AllUnsupported:
 					li.ImageIndex = 2;
 					li.ForeColor = _unsupportedModelColor;
 					break;
-				case StringModelStatus.OnlyInvalid: li.ImageIndex = 0; break;
+				case StringModelStatus.AllInvalid: li.ImageIndex = 1; break;
 				case StringModelStatus.Mixed: li.ImageIndex = 3; break;
-				case StringModelStatus.ContainsUnsupported: li.ImageIndex = 5; break;
+				case StringModelStatus.Empty: li.ImageIndex = 0; break;
 			}
 
 			if (mdl.IsSelected) li.ImageIndex++;
@@ -410,6 +384,21 @@ namespace Autodesk.Civil.TwelveD {
 			}
 
 			return GetOrCreateLayer(layerName);
+		}
+
+		private string GetOrCreateLayer(string layerName, int colour = -999999) {
+			if (_layerNameCache.ContainsKey(layerName.ToLowerInvariant())) return layerName;
+			var db = HostApplicationServices.WorkingDatabase;
+			using (var ta = db.TransactionManager.StartTransaction()) {
+				var lt = (LayerTable)ta.GetObject(db.LayerTableId, OpenMode.ForWrite);
+				var ltr = new LayerTableRecord { Name = layerName };
+				if (colour != -999999) ltr.Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, (short)colour);
+				lt.Add(ltr);
+				ta.AddNewlyCreatedDBObject(ltr, true);
+				ta.Commit();
+			}
+			_layerNameCache.Add(layerName.ToLowerInvariant(), true);
+			return layerName;
 		}
 
 		private bool AssignExtendedData(ObjectId id, StringModel mdl, StringElement elm, ImportOptions options) {

@@ -38,50 +38,50 @@ namespace Autodesk.Civil.TwelveD
 
             switch (elm.ElementType)
             {
-                case StringElementType.Feature:
-                    if (elm.Breakline == BreaklineType.Points)
+                case StringElementType.String3D:
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = BuildGenericPoints(mdl, elm);
                     else
                         ret = BuildGenericString3D(mdl, elm);
                     break;
 
                 case StringElementType.String2D:
-                    if (elm.Breakline == BreaklineType.Points)
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = BuildGenericPoints(mdl, elm);
                     else
                         ret = BuildGenericString3D(mdl, elm);
                     break;
 
                 case StringElementType.String4D:
-                    if (elm.Breakline == BreaklineType.Points)
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = Build4DPoints(mdl, elm as String4D);
                     else
                         ret = BuildGenericString3D(mdl, elm);
                     break;
 
-                case StringElementType.GenPolyArray:
-                    if (elm.Breakline == BreaklineType.Points)
+                case StringElementType.Interface:
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = BuildGenericPoints(mdl, elm);
                     else
                         ret = BuildGenericString3D(mdl, elm);
                     break;
 
-                case StringElementType.StdrdString:
-                    if (elm.Breakline == BreaklineType.Points)
+                case StringElementType.Pipe:
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = BuildGenericPoints(mdl, elm);
                     else
                         ret = BuildGenericString3D(mdl, elm);
                     break;
 
                 case StringElementType.Polyline:
-                    if (elm.Breakline == BreaklineType.Points)
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = BuildGenericPoints(mdl, elm);
                     else
                         ret = BuildGenericString3D(mdl, elm);
                     break;
 
-                case StringElementType.SuperElevation:
-                    if (elm.Breakline == BreaklineType.Points)
+                case StringElementType.Super:
+                    if (elm.Breakline == BreaklineType.Point)
                         ret = BuildSuperPoints(mdl, elm as StringSuper);
                     else
                         ret = BuildSuperSegments(mdl, elm as StringSuper);
@@ -95,15 +95,15 @@ namespace Autodesk.Civil.TwelveD
                     ret = BuildCircle(mdl, elm as StringCircle);
                     break;
 
-                case StringElementType.StringDatapoint:
+                case StringElementType.Feature:
                     ret = BuildFeature(mdl, elm as StringFeature);
                     break;
 
-                case StringElementType.TinModelBreakLines:
+                case StringElementType.Tin:
                     ret = BuildTin(mdl, elm as StringTin);
                     break;
 
-                case StringElementType.TinModelFace:
+                case StringElementType.Face:
                     ret = BuildFace(mdl, elm as StringFace);
                     break;
 
@@ -304,17 +304,8 @@ namespace Autodesk.Civil.TwelveD
         {
             try
             {
-                // Get the point information together
-                int index = 0;
-                double[] ptLocationArray = new double[elm.RecordCount * 3];
-                for (int i = 0; i < elm.RecordCount; i++)
-                {
-                    var coordIn = elm.GetCoordinate(i);
-                    ptLocationArray[index] = coordIn.X;
-                    ptLocationArray[index + 1] = coordIn.Y;
-                    ptLocationArray[index + 2] = coordIn.Z;
-                    index += 3;
-                }
+                // Get the point information together: a feature has one point, its centre
+                double[] ptLocationArray = elm.GetCoordinateArray();
 
                 // Get the necessary database objects
                 Autodesk.BELRETEC.Interop.Land.BelretecDatabase land = Gio.BelretecDb;
@@ -510,7 +501,7 @@ namespace Autodesk.Civil.TwelveD
             double distA = points[edge[0]].GetLength();
             double distB = points[edge[1]].GetLength();
 
-            if (distB > distA)
+            if (distB > distA || (distB == distA && string.CompareOrdinal(points[edge[0]].ToString(), points[edge[1]].ToString()) < 0))
             {
                 sig.Append(points[edge[0]].ToString());
                 sig.Append(points[edge[1]].ToString());
@@ -571,13 +562,13 @@ namespace Autodesk.Civil.TwelveD
         {
             const int triSides = 3;
             int sigDist = 10000;
-            int enabledCount = elm.Nulling.Count(c => c);
+            int enabledCount = elm.Nulling.Count(c => !c);
             var allLines = new List<int[]>(enabledCount * triSides);
             var realLines = new List<int[]>(enabledCount * triSides);
 
             for (int i = 0; i < elm.Faces.Count; i++)
             {
-                bool enabled = elm.Nulling[i];
+                bool enabled = !elm.Nulling[i];
 
                 if (!enabled)
                     continue;
@@ -662,7 +653,7 @@ namespace Autodesk.Civil.TwelveD
 
         private bool AddBreaklinesToSurface(ObjectId[] breaklineIds, Autodesk.BELRETEC.Interop.Land.IBelretecTinSurface surface)
         {
-            var trans = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction();
+            using var trans = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction();
 
             try
             {

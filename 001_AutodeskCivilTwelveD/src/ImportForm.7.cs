@@ -17,21 +17,12 @@ public partial class ImportForm
         var endPoint2 = new double[2]
             { endVec[0] * searchLength + endPoint[0], endVec[1] * searchLength + endPoint[1] };
 
-        // We calculate line 1 through start and start2
-        double startGradient = (startPoint2[1] - startPoint[1]) / (startPoint2[0] - startPoint[0]);
+        // Intersect line 1 through start and start2 with line 2 through end and end2 (parametric, so north-south lines work)
+        double det = (startPoint2[0] - startPoint[0]) * (endPoint2[1] - endPoint[1]) - (startPoint2[1] - startPoint[1]) * (endPoint2[0] - endPoint[0]);
+        double t = ((endPoint[0] - startPoint[0]) * (endPoint2[1] - endPoint[1]) - (endPoint[1] - startPoint[1]) * (endPoint2[0] - endPoint[0])) / det;
 
-        // Same for line 2
-        double endGradient = (endPoint2[1] - endPoint[1]) / (endPoint2[0] - endPoint[0]);
-
-        // Get constants
-        double startConstant = startPoint[1] - startGradient * startPoint[0];
-        double endConstant = endPoint[1] - endGradient * endPoint[0];
-
-        // Get x:
-        double x = -((startConstant - endConstant) / (startGradient - endGradient));
-
-        // Get y now:
-        double y = startConstant + startGradient * x;
+        double x = startPoint[0] + t * (startPoint2[0] - startPoint[0]);
+        double y = startPoint[1] + t * (startPoint2[1] - startPoint[1]);
 
         return [x, y, 0];
     }

@@ -9,20 +9,16 @@ using Autodesk.Civil.DatabaseServices;
 using Autodesk.CVE.Data.TwelveD;
 using Ignytion.Math.Core;
 using System;
-using System.Buffers.Text;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection.Metadata;
 using System.Text;
 using System.Windows.Forms;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Button;
 
 namespace Autodesk.Civil.TwelveD
 {
-    public class ImportForm : Form
+    public partial class ImportForm : Form
     {
-        private List<string> _alignmentNames;
-
         private bool BuildSuperAlignment(StringModel mdl, StringSuperAlignment elm)
         {
             bool hasPartialData = false;
@@ -123,13 +119,13 @@ namespace Autodesk.Civil.TwelveD
                         bool clockWise = true;
                         switch (hD.Geometry[i].HorizontalType)
                         {
-                            case AlignmentGeoHorType.Joint:
+                            case AlignmentGeoHorType.Unknown:
                                 // Skip Joints
                                 break;
-                            case AlignmentGeoHorType.Line:
+                            case AlignmentGeoHorType.Straight:
                                 prev = align.Entities.AddFixedLine(startPoint, endPoint);
                                 break;
-                            case AlignmentGeoHorType.Curve:
+                            case AlignmentGeoHorType.Arc:
                                 var curveEntity = hD.Geometry[i] as AlignmentGeoHorArc;
                                 if (curveEntity.Radius < 0) { clockWise = false; }
                                 prev = align.Entities.AddFixedCurve(startPoint, endPoint, Math.Abs(curveEntity.Radius), clockWise);
@@ -208,7 +204,7 @@ namespace Autodesk.Civil.TwelveD
 
                                 double length = spiralEntity.L2-spiralEntity.L1;
 
-                                prev = align.Entities.AddFixedSpiral(prev.EntityId, startPoint, POI, Math.Abs(startRadius), Math.Abs(endRadius), length, clockWise, spiralType);
+                                prev = align.Entities.AddFixedSpiral(prev?.EntityId ?? 0, startPoint, POI, Math.Abs(startRadius), Math.Abs(endRadius), length, clockWise, spiralType);
 
                                 break;
                         }
@@ -223,7 +219,7 @@ namespace Autodesk.Civil.TwelveD
 
                         double radius = hD.RadiusData[i];
 
-                        AlignmentGeoHorType geoHorType = AlignmentGeoHorType.Line;
+                        AlignmentGeoHorType geoHorType = AlignmentGeoHorType.Straight;
                         if (radius != 0)
                         {
                             geoHorType = AlignmentGeoHorType.Curve;
@@ -231,7 +227,7 @@ namespace Autodesk.Civil.TwelveD
 
                         switch (geoHorType)
                         {
-                            case AlignmentGeoHorType.Line:
+                            case AlignmentGeoHorType.Straight:
                                 prev = align.Entities.AddFixedLine(startPoint, endPoint);
                                 break;
                             case AlignmentGeoHorType.Curve:
@@ -249,7 +245,7 @@ namespace Autodesk.Civil.TwelveD
 
                                 if (isMajor)
                                 {
-                                    prev = align.Entities.AddFixedCurve(prev.EntityId, startPoint, endPoint, Math.Abs(radius), clockWise, isMajor);
+                                    prev = align.Entities.AddFixedCurve(prev?.EntityId ?? 0, startPoint, endPoint, Math.Abs(radius), clockWise, isMajor);
                                 }
                                 else
                                 {

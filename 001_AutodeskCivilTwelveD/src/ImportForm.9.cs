@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using System.Text.Json;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +10,6 @@ using Autodesk.AutoCAD.Runtime;
 using CAFE = Autodesk.AutoCAD.Runtime.Exception;
 using Cad = Autodesk.AutoCAD.ApplicationServices.Core;
 using cDb = Autodesk.AutoCAD.DatabaseServices;
-using cGi = Autodesk.AutoCAD.GraphicsInterface;
 using cGm = Autodesk.AutoCAD.Geometry;
 using cTr = Autodesk.AutoCAD.DatabaseServices;
 
@@ -86,7 +84,7 @@ namespace Autodesk.Civil.TwelveD
 						var vt = vertData.Geometry[i].VerticalType;
 						switch (vt)
 						{
-							case r12.AlignmentGeoVerType.Line:
+							case r12.AlignmentGeoVerType.Straight:
 								prof.Entities.AddFixedTangent(startPoint, endPoint);
 								break;
 							case r12.AlignmentGeoVerType.Arc:
@@ -124,12 +122,12 @@ namespace Autodesk.Civil.TwelveD
 						}
 
 						var vipType = vertData.RadiusData[i] == 0 ?
-							r12.AlignmentGeoVerType.Line :
+							r12.AlignmentGeoVerType.Straight :
 							r12.AlignmentGeoVerType.Arc;
 
 						switch (vipType)
 						{
-							case r12.AlignmentGeoVerType.Line:
+							case r12.AlignmentGeoVerType.Straight:
 								prof.Entities.AddFixedTangent(startPoint, endPoint);
 								break;
 							case r12.AlignmentGeoVerType.Arc:
@@ -175,7 +173,7 @@ namespace Autodesk.Civil.TwelveD
 					}
 				}
 
-				_alignmentsWithProfilesNames.Add(newAlignmentProfileViewName);
+				_alignmentsWithProfilesNames.Add(alig.Name);
 			}
 			catch (System.Exception)
 			{
@@ -250,7 +248,7 @@ namespace Autodesk.Civil.TwelveD
 					for (int i = 1; i < elm.VipData.Count - 1; i++)
 					{
 						var rec = elm.VipData[i];
-						if (r12.AlignmentVipType.ParabolaRadius == rec.VipType)
+						if (r12.AlignmentVipType.Circle == rec.VipType)
 						{
 							if (rec.Radius == 0.0)
 								continue;
@@ -265,7 +263,7 @@ namespace Autodesk.Civil.TwelveD
 						if(rec.Radius < 0)
 							vct = Autodesk.Civil.DatabaseServices.VerticalCurveType.Crest;
 
-						if (r12.AlignmentVipType.ParabolaRadius == rec.VipType)
+						if (r12.AlignmentVipType.Circle == rec.VipType)
 							prof.Entities.AddFreeSymmetricParabolaByRadius(p1Id, p2Id, vct, Math.Abs(rec.Radius));
 						else
 							prof.Entities.AddFreeSymmetricParabolaByLength(p1Id, p2Id, vct, rec.ParabolicLength, false);
@@ -290,7 +288,7 @@ namespace Autodesk.Civil.TwelveD
 					}
 				}
 
-				_alignmentsWithProfilesNames.Add(newAlignmentProfileViewName);
+				_alignmentsWithProfilesNames.Add(alig.Name);
 			}
 			catch (System.Exception)
 			{
@@ -365,7 +363,7 @@ namespace Autodesk.Civil.TwelveD
 					for (int i = 1; i < elm.VipData.Count - 1; i++)
 					{
 						var rec = elm.VipData[i];
-						if (r12.AlignmentVipType.ParabolaRadius == rec.VipType)
+						if (r12.AlignmentVipType.Circle == rec.VipType)
 						{
 							if (rec.Radius == 0.0)
 								continue;
@@ -380,7 +378,7 @@ namespace Autodesk.Civil.TwelveD
 						if(rec.Radius < 0)
 							vct = Autodesk.Civil.DatabaseServices.VerticalCurveType.Crest;
 
-						if (r12.AlignmentVipType.ParabolaRadius == rec.VipType)
+						if (r12.AlignmentVipType.Circle == rec.VipType)
 							prof.Entities.AddFreeSymmetricParabolaByRadius(p1Id, p2Id, vct, Math.Abs(rec.Radius));
 						else
 							prof.Entities.AddFreeSymmetricParabolaByLength(p1Id, p2Id, vct, rec.ParabolicLength, false);
@@ -405,7 +403,7 @@ namespace Autodesk.Civil.TwelveD
 					}
 				}
 
-				_alignmentsWithProfilesNames.Add(newAlignmentProfileViewName);
+				_alignmentsWithProfilesNames.Add(alig.Name);
 			}
 			catch (System.Exception)
 			{

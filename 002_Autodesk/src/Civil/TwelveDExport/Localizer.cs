@@ -2,17 +2,6 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
-using System.Collections;              // for ArrayList
-using Autodesk.Civil.DatabaseServices;
-
-using Autodesk.AutoCAD.Geometry;
-
-using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.GraphicsInterface;
-using WinForms = System.Windows.Forms;
-using WinDraw = System.Drawing;
 
 
 namespace Autodesk.Civil.TwelveDExport
