@@ -18,6 +18,13 @@ public class ImportAlignmentTests
         CadHost.Listing.Lines(Core.Application.DocumentManager.MdiActiveDocument.Database).Select(l => l.Split('\t'))
             .Where(f => f[1] == type && f[3] == name).Select(f => (f[0], f[4])).ToArray();
 
+    /// <summary>Imports with layers from the default variables (another import may have saved a layer mask file that is gone).</summary>
+    private static void Import(string model, string text, Action<ImportForm> site) => ImportHelper.Import(model, text, form =>
+    {
+        Ui.Field<RadioButton>(form, "_rbLayersFromVariables").Checked = true;
+        site(form);
+    });
+
     private static string[] Parts(string data) => data.Split(new[] { "; " }, StringSplitOptions.None).Skip(1).ToArray();
 
     /// <summary>The view's corner, from "at (x,y,z) ...".</summary>
@@ -35,8 +42,8 @@ public class ImportAlignmentTests
             Ui.Field<RadioButton>(form, "_rbSitesFromVariables").Checked = true;
             Ui.Field<ComboBox>(form, "_cbSiteWithVariables").Text = "*modelname* *stringtype*";
         }
-        ImportHelper.Import(model, text, FromVariables);
-        ImportHelper.Import(model, text, FromVariables);
+        Import(model, text, FromVariables);
+        Import(model, text, FromVariables);
 
         var site = Listed("Site", model + " Alignment").Single();
         foreach (var name in new[] { road, road + " (1)" })
@@ -67,7 +74,7 @@ public class ImportAlignmentTests
     {
         string model = Tag("Pipes"), main = Tag("Main"), siteName = Tag("Existing");
         Ui.Run(() => { Gio.Initialize(); Gio.BelretecDoc.Sites.Add(siteName); });
-        ImportHelper.Import(model,
+        Import(model,
             "STRING pipeline { NAME " + main + " DIAMETER 0.3 HIPDATA { 0 -50 0  100 -50 30  150 -100 0 } VIPDATA { 0 8 0  100 7 200 CIRCLE  170.71 6.5 0 } }\n",
             form =>
             {
@@ -99,7 +106,7 @@ public class ImportAlignmentTests
             "STRING super_alignment { NAME " + start + " VALID_HORIZONTAL 1 HORIZONTAL_DATA {" +
             " DATA_2D { 0 100  0.666667 119.98  8.060984 148.938493 } GEOMETRY_DATA { " + spiral + " ARC { RADIUS 100 MAJOR 0 } STRAIGHT { } } } }\n" +
             "STRING super_alignment { NAME " + broken + " VALID_HORIZONTAL 0 HORIZONTAL_DATA { DATA_2D { 0 0  10 0 } GEOMETRY_DATA { STRAIGHT { } STRAIGHT { } } } }\n";
-        ImportHelper.Import(model, text, form => Ui.Field<RadioButton>(form, "_rbSitesSiteless").Checked = true);
+        Import(model, text, form => Ui.Field<RadioButton>(form, "_rbSitesSiteless").Checked = true);
 
         // The spiral's PI is where the north-south straight meets the tangent at its end (0, 113.3356).
         var rampParts = Parts(Listed("Alignment", ramp).Single().Data);
@@ -111,9 +118,8 @@ public class ImportAlignmentTests
         Assert.Equal("4 Line (8.060984,148.938493,0) (27.531901,194.991542,0)", rampParts[3]);
         Assert.Matches(@"^1 Spiral \(0,100,0\) \(0,113\.335\d*,0\) first radii", Parts(Listed("Alignment", start).Single().Data)[0]);
 
-        var profile = Parts(Listed("Profile", ramp).Single().Data);
-        Assert.Equal(new[] { "1 Tangent (0,20) (80,22)", "3 Tangent (120,22) (200,21)" }, new[] { profile[0], profile[2] });
-        Assert.StartsWith("2 Parabola (80,22) (120,22) start grade 0.05", profile[1]);
+        Assert.Equal(new[] { "1 Tangent (0,20) (80,22)", "2 Parabola (80,22) (120,22) start grade 0.05", "3 Tangent (120,22) (200,21)" },
+            Parts(Listed("Profile", ramp).Single().Data));
         Assert.Single(Listed("ProfileView", ramp));
 
         Assert.Empty(Listed("Alignment", broken));

@@ -74,7 +74,7 @@ public static class Ui
                 Messages.Add((string)type.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
                 var buttons = (Button[])type.GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 var answer = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.OK;
-                (buttons.FirstOrDefault(b => b != null && b.DialogResult == answer) ?? buttons.First(b => b != null)).PerformClick();
+                (buttons.FirstOrDefault(b => b != null && (b.DialogResult == answer || b.Text.Replace("&", "") == answer.ToString())) ?? buttons.First(b => b != null)).PerformClick();
             }
             else if (!Shown.Contains(form))
             {

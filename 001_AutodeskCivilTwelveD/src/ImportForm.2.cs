@@ -378,6 +378,7 @@ namespace Autodesk.Civil.TwelveD
             else if (_rbLayersFromLabels.Checked)
             {
                 options.LayerAssignment = LayerAssignments.FromStringLabels;
+                options.LayerToAssign = _cbLayers.Text;
             }
 
             if (_rbSitesFromVariables.Checked)

@@ -25,7 +25,7 @@ namespace Autodesk.Civil.TwelveD
       try
       {
         RegistryAccess.SetValueString(rh, path, "FilePath", Gio.SelectedFilePath);
-        RegistryAccess.SetValueString(rh, path, "FileType", Path.GetExtension(Gio.SelectedFileName));
+        RegistryAccess.SetValueString(rh, path, "FileType", Gio.SelectedFileType);
         RegistryAccess.SetValueDword(rh, path, "IgnoreDuplicateElements", RegKeyBooleanToInt(_cbIgnoreDuplicateElements.Checked));
         RegistryAccess.SetValueDword(rh, path, "IgnoreOrphanElements", RegKeyBooleanToInt(_cbIgnoreOrphanElements.Checked));
         RegistryAccess.SetValueDword(rh, path, "IgnoreNamelessElements", RegKeyBooleanToInt(_cbIgnoreNamelessElements.Checked));
@@ -433,7 +433,7 @@ namespace Autodesk.Civil.TwelveD
       if ((bom[0] == 0xef) && (bom[1] == 0xbb) && (bom[2] == 0xbf)) encoding = Encoding.UTF8;
       if ((bom[0] == 0xff) && (bom[1] == 0xfe)) encoding = Encoding.Unicode; // FFFE is actually UNICODE
       if ((bom[0] == 0xfe) && (bom[1] == 0xff)) encoding = Encoding.BigEndianUnicode;
-      if ((bom[0] == 0) && (bom[1] == 0) && (bom[2] == 0xfe) && (bom[3] == 0xff)) encoding = Encoding.UTF32;
+      if (((bom[0] == 0) && (bom[1] == 0) && (bom[2] == 0xfe) && (bom[3] == 0xff)) || ((bom[0] == 0xff) && (bom[1] == 0xfe) && (bom[2] == 0) && (bom[3] == 0))) encoding = Encoding.UTF32;
       return encoding;
     }
     #endregion

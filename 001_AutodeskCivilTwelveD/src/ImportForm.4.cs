@@ -179,6 +179,7 @@ namespace Autodesk.Civil.TwelveD
             if (_selectedModel != null)
             {
                 SelectElements(_selectedModel, true, 3);
+                UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);
             }
         }
@@ -188,6 +189,7 @@ namespace Autodesk.Civil.TwelveD
             if (_selectedModel != null)
             {
                 SelectElements(_selectedModel, false, 2);
+                UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);
             }
         }
