@@ -21,10 +21,13 @@ public class DialogTests : IDisposable
         "MODEL \"Design\"\nSTRING circle { NAME Ring XCENTRE 5 YCENTRE 6 RADIUS 2 }\n" +
         "MODEL \"Tins\"\nSUPER_TIN { NAME Old }\n";
 
+    private static readonly System.Collections.Generic.List<string> Written = new System.Collections.Generic.List<string>();
+
     private static string Write(string text, string extension = ".12da")
     {
         var file = Path.Combine(Path.GetTempPath(), "dialog" + Guid.NewGuid().ToString("N").Substring(0, 8) + extension);
         File.WriteAllText(file, text, Encoding.ASCII);
+        Written.Add(file);
         return file;
     }
 
@@ -35,6 +38,8 @@ public class DialogTests : IDisposable
     {
         using var key = Registry.CurrentUser.CreateSubKey(HostApplicationServices.Current.MachineRegistryProductRootKey + @"\Extension for 12d\Import");
         foreach (var name in key.GetValueNames()) key.DeleteValue(name);
+        Written.ForEach(File.Delete);
+        Written.Clear();
     }
 
     private static ImportForm NewForm()
@@ -121,9 +126,12 @@ public class DialogTests : IDisposable
             using var form = NewForm();
             F<TextBox>(form, "_tbDefaultStringName").Text = "Unnamed";
             Ui.Shown.Add(form); // closed here by its own button, not by Ui
-            form.Shown += (s, e) => form.BeginInvoke((Action)(() => F<Button>(form, "_btnCancel").PerformClick()));
+            int ticks = 0;
+            using var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => { if (++ticks > 100) form.Close(); else if (form.Visible) F<Button>(form, "_btnCancel").PerformClick(); };
+            timer.Start();
             Assert.Equal(DialogResult.Cancel, form.ShowDialog());
-            Assert.False(form.Visible);
+            Assert.True(ticks <= 100 && !form.Visible);
             using var next = NewForm();
             Assert.Equal("Unnamed", F<TextBox>(next, "_tbDefaultStringName").Text);
         });
