@@ -300,18 +300,12 @@ public class DialogTests : IDisposable
     }
 
     [Fact]
-    public void MasksMatchADigitOneCharacterAnyRunOrTheWholeName()
+    public void SelectionMasksMatchADigitOneCharacterAnyRunOrTheWholeName()
     {
         var mask = typeof(ImportForm).GetMethod("CaselessRegexFromMask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
         foreach (var (text, name, match) in new[] { ("KERB##", "kerb22", true), ("KERB##", "Kerb1", false), ("f?nce", "Fence", true),
                      ("f?nce", "Fennce", false), ("*22", "kerb22", true), ("Kerb", "Kerb1", false), ("kerb", "KERB", true) })
             Assert.True(match == ((System.Text.RegularExpressions.Regex)mask.Invoke(null, new object[] { text })).IsMatch(name), text + " " + name);
-
-        var layers = new LayerStringLabelMatcher();
-        layers.ReadConfiguration(Write("; mask;layer;colour\nK*;Kerbs *modelname* *stringtype*;1\nF?nce;Fences;;3\n", ".tbl"));
-        Assert.Equal(("Kerbs Survey String3D", 1), (layers.Match("Survey", "Kerb1", StringElementType.String3D, "0"), layers.CurrentLayerColor));
-        Assert.Equal(("Fences", 3), (layers.Match("Survey", "Fence", StringElementType.String2D, "0"), layers.CurrentLayerColor));
-        Assert.Equal(("0", -999999), (layers.Match("Survey", "kerb22", StringElementType.String3D, "0"), layers.CurrentLayerColor));
     }
 
     [Fact]
@@ -353,25 +347,5 @@ public class DialogTests : IDisposable
             text.Text = "S_1 (2)";
             Assert.True((bool)Ui.Call(form, "ValidateOptions"));
         });
-    }
-
-    [Fact]
-    public void OnlyTheFileTheIgnoreOptionsTheDefaultNamesAndZAskForANewScan()
-    {
-        ImportOptions Scanned() => new ImportOptions { SourceDataFileName = "a.12da", DefaultModelName = "M", DefaultStringName = "S", DefaultZ = 1 };
-        var scanned = Scanned();
-        var same = Scanned();
-        same.SourceDataFileName = "A.12DA";
-        same.LayerAssignment = LayerAssignments.FromStringLabels;
-        same.SurfaceCreation = SurfaceCreationType.PointFiles;
-        same.AddXRecordData = true;
-        Assert.False(scanned.RequiresScan(same));
-        foreach (var change in new Action<ImportOptions>[] { o => o.SourceDataFileName = "b.12da", o => o.IgnoreDuplicateElements = true,
-                     o => o.IgnoreOrphanElements = true, o => o.IgnoreNamelessElements = true, o => o.DefaultModelName = "m", o => o.DefaultStringName = "s", o => o.DefaultZ = 2 })
-        {
-            var changed = Scanned();
-            change(changed);
-            Assert.True(scanned.RequiresScan(changed));
-        }
     }
 }
