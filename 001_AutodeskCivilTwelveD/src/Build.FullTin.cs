@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.BELRETEC.Interop.Land;
 using Autodesk.AutoCAD.ApplicationServices;
@@ -80,7 +81,7 @@ public partial class ImportForm
             case SurfaceCreationType.PointFiles:
                 string docName = Path.GetFileNameWithoutExtension(Path.Combine(Gio.BelretecDoc.Path, Gio.BelretecDoc.Name));
                 string fileName = Path.Combine(Gio.OptionsImport.PointFilesPath,
-                    $"{docName} {mdl.Name}[{elm.Name}].{_currentPenzFileNumber}.txt");
+                    ToSafeFileName($"{docName} {mdl.Name}[{elm.Name}].{_currentPenzFileNumber}.txt"));
                 _currentPenzFileNumber++;
 
                 if (File.Exists(fileName))
@@ -105,8 +106,9 @@ public partial class ImportForm
                     tinSurface.DefinitionProperties.UseAddPoint = true;
                     tinSurface.PointFiles.Add(fileName, "PENZ (space delimited)", false, false, false);
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    elm.CannotBuildReason = ex.Message;
                     return false;
                 }
                 break;
@@ -131,5 +133,11 @@ public partial class ImportForm
         tinSurface.Rebuild();
 
         return true;
+    }
+
+    private static string ToSafeFileName(string name)
+    {
+        char[] invalid = Path.GetInvalidFileNameChars();
+        return new string(name.Select(c => invalid.Contains(c) ? '_' : c).ToArray());
     }
 }
