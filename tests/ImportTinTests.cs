@@ -67,6 +67,9 @@ public class ImportTinTests
         Assert.Contains(file, Ui.Messages);
         Assert.Equal("kept", File.ReadAllText(file));
         Assert.Contains(Ui.Messages, t => t.Contains("with errors: 1 of 1"));
+
+        Import(m, "TIN { NAME \"A/B\" " + Triangles + " }\n", Options); // a name that is no file name
+        Assert.Single(Directory.GetFiles(folder), f => f.Contains($"{m}[A_B]."));
         Directory.Delete(folder, true);
     }
 

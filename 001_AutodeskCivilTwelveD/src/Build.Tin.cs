@@ -81,7 +81,7 @@ public partial class ImportForm
             case SurfaceCreationType.PointFiles:
                 string docName = Path.GetFileNameWithoutExtension(Path.Combine(Gio.BelretecDoc.Path, Gio.BelretecDoc.Name));
                 string fileName = Path.Combine(Gio.OptionsImport.PointFilesPath,
-                    $"{docName} {mdl.Name}[{elm.Name}].{_currentPenzFileNumber}.txt");
+                    ToSafeFileName($"{docName} {mdl.Name}[{elm.Name}].{_currentPenzFileNumber}.txt"));
                 _currentPenzFileNumber++;
 
                 if (File.Exists(fileName))
@@ -106,8 +106,9 @@ public partial class ImportForm
                     tinSurface.DefinitionProperties.UseAddPoint = true;
                     tinSurface.PointFiles.Add(fileName, "PENZ (space delimited)", false, false, false);
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    elm.CannotBuildReason = ex.Message;
                     return false;
                 }
                 break;
