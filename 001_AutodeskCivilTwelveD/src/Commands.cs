@@ -79,8 +79,9 @@ namespace Autodesk.Civil.TwelveD
               editor.WriteMessage(string.Format(Localizer.GetString("XRecordItem"), t.TypeCode, t.Value) + "\n");
           }
       }
-      catch
+      catch (System.Exception ex)
       {
+          editor.WriteMessage(ex.Message + "\n");
       }
       finally
       {
@@ -418,9 +419,10 @@ namespace Autodesk.Civil.TwelveD
       _configurationFile = fileName;
       if (string.IsNullOrEmpty(_configurationFile))  return false;
       if (!System.IO.File.Exists(fileName)) return false;
+      System.IO.TextReader reader = null;
       try
       {
-        System.IO.TextReader reader = new System.IO.StreamReader(_configurationFile,System.Text.Encoding.ASCII,true,128);
+        reader = new System.IO.StreamReader(_configurationFile,System.Text.Encoding.ASCII,true,128);
         char[] splitChars = new char[] {';'};
         string line;
         while ((line = reader.ReadLine()) != null)
@@ -444,11 +446,14 @@ namespace Autodesk.Civil.TwelveD
           }
           _masks.Add(new LayerMask(mask,layer,color));
         }
-        reader.Close();
       }
       catch
       {
         return false;
+      }
+      finally
+      {
+        if (reader != null) reader.Close();
       }
       return true;
     }
@@ -555,7 +560,7 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        if (OpenOrCreateSubKey(hive, path) != null) return true;
+        using (Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path)) if (subkey != null) return true;
       }
       catch (Exception e)
       {
@@ -576,11 +581,15 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, true);
-        if (subkey == null) return false;
-        Microsoft.Win32.RegistryKey nodekey = OpenSubKey(hive, path + "\\" + nodeKey, true);
-        if (nodekey == null) return false;
-        subkey.DeleteSubKey(nodeKey);
+        using (Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, true))
+        {
+          if (subkey == null) return false;
+          using (Microsoft.Win32.RegistryKey nodekey = OpenSubKey(hive, path + "\\" + nodeKey, true))
+          {
+            if (nodekey == null) return false;
+          }
+          subkey.DeleteSubKey(nodeKey);
+        }
       }
       catch (Exception e)
       {
@@ -601,11 +610,15 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, true);
-        if (subkey == null) return false;
-        Microsoft.Win32.RegistryKey nodekey = OpenSubKey(hive, path + "\\" + nodeKey, true);
-        if (nodekey == null) return false;
-        subkey.DeleteSubKeyTree(nodeKey);
+        using (Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, true))
+        {
+          if (subkey == null) return false;
+          using (Microsoft.Win32.RegistryKey nodekey = OpenSubKey(hive, path + "\\" + nodeKey, true))
+          {
+            if (nodekey == null) return false;
+          }
+          subkey.DeleteSubKeyTree(nodeKey);
+        }
       }
       catch (Exception e)
       {
@@ -625,7 +638,7 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        if (OpenSubKey(hive, path, false) != null) return true;
+        using (Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, false)) if (subkey != null) return true;
       }
       catch (Exception e)
       {
@@ -646,9 +659,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, false);
-        if (subkey == null) return null;
-        if (subkey.GetValue(nodeKey) != null) return subkey.GetValue(nodeKey);
+        using (Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, false))
+        {
+          if (subkey == null) return null;
+          if (subkey.GetValue(nodeKey) != null) return subkey.GetValue(nodeKey);
+        }
       }
       catch (Exception e)
       {
@@ -671,9 +686,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path);
-        if (subkey == null) return false;
-        subkey.SetValue(nodeKey, nodeValue);
+        using (Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path))
+        {
+          if (subkey == null) return false;
+          subkey.SetValue(nodeKey, nodeValue);
+        }
       }
       catch (Exception e)
       {
@@ -696,9 +713,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path);
-        if (subkey == null) return false;
-        subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.DWord);
+        using (Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path))
+        {
+          if (subkey == null) return false;
+          subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.DWord);
+        }
       }
       catch (Exception e)
       {
@@ -721,9 +740,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path);
-        if (subkey == null) return false;
-        subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.QWord);
+        using (Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path))
+        {
+          if (subkey == null) return false;
+          subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.QWord);
+        }
       }
       catch (Exception e)
       {
@@ -747,9 +768,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path);
-        if (subkey == null) return false;
-        subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.MultiString);
+        using (Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path))
+        {
+          if (subkey == null) return false;
+          subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.MultiString);
+        }
       }
       catch (Exception e)
       {
@@ -773,9 +796,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path);
-        if (subkey == null) return false;
-        subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.ExpandString);
+        using (Microsoft.Win32.RegistryKey subkey = OpenOrCreateSubKey(hive, path))
+        {
+          if (subkey == null) return false;
+          subkey.SetValue(nodeKey, nodeValue, Microsoft.Win32.RegistryValueKind.ExpandString);
+        }
       }
       catch (Exception e)
       {
@@ -796,10 +821,12 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, true);
-        if (subkey == null) return false;
-        if (subkey.GetValue(nodeKey) == null) return false;
-        subkey.DeleteValue(nodeKey);
+        using (Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, true))
+        {
+          if (subkey == null) return false;
+          if (subkey.GetValue(nodeKey) == null) return false;
+          subkey.DeleteValue(nodeKey);
+        }
       }
       catch (Exception e)
       {
@@ -820,9 +847,11 @@ namespace Autodesk.Civil.TwelveD
     {
       try
       {
-        Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, false);
-        if (subkey == null) return false;
-        if (subkey.GetValue(nodeKey) != null) return true;
+        using (Microsoft.Win32.RegistryKey subkey = OpenSubKey(hive, path, false))
+        {
+          if (subkey == null) return false;
+          if (subkey.GetValue(nodeKey) != null) return true;
+        }
       }
       catch (Exception e)
       {
