@@ -83,9 +83,10 @@ namespace Autodesk.Civil.TwelveD
 						}
 					}
 				}
-				catch ( System.Exception )
+				catch ( System.Exception ex )
 				{
 					tm.Abort();
+					elm.CannotBuildReason = ex.Message;
 					err = true;
 				}
 				finally
@@ -239,8 +240,14 @@ namespace Autodesk.Civil.TwelveD
 			{
 				PopulatePipePartFamiliesCombo( tm, (ObjectId) _cbPartsList.SelectedValue );
 				PopulateStructurePartFamiliesCombo( tm, (ObjectId) _cbPartsList.SelectedValue );
-				PopulatePipePartSizesCombo( tm, (ObjectId) _cbPartFamilyPipes.SelectedValue );
-				PopulateStructurePartSizesCombo( tm, (ObjectId) _cbPartFamilyStructures.SelectedValue );
+				if ( _cbPartFamilyPipes.SelectedValue is ObjectId )
+					PopulatePipePartSizesCombo( tm, (ObjectId) _cbPartFamilyPipes.SelectedValue );
+				else
+					_cbPartSizePipes.DataSource = null;
+				if ( _cbPartFamilyStructures.SelectedValue is ObjectId )
+					PopulateStructurePartSizesCombo( tm, (ObjectId) _cbPartFamilyStructures.SelectedValue );
+				else
+					_cbPartSizeStructures.DataSource = null;
 			}
 		}
 

@@ -371,8 +371,10 @@ namespace Autodesk.Civil.TwelveD
                 PopulatePipePartFamiliesCombo(t, (ObjectId)this._cbPartsList.SelectedValue);
                 PopulateStructurePartFamiliesCombo(t, (ObjectId)this._cbPartsList.SelectedValue);
 
-                PopulatePipePartSizesCombo(t, (ObjectId)this._cbPartFamilyPipes.SelectedValue);
-                PopulateStructurePartSizesCombo(t, (ObjectId)this._cbPartFamilyStructures.SelectedValue);
+                if (this._cbPartFamilyPipes.SelectedValue is ObjectId)
+                    PopulatePipePartSizesCombo(t, (ObjectId)this._cbPartFamilyPipes.SelectedValue);
+                if (this._cbPartFamilyStructures.SelectedValue is ObjectId)
+                    PopulateStructurePartSizesCombo(t, (ObjectId)this._cbPartFamilyStructures.SelectedValue);
             }
 
             // Default Z value
