@@ -706,7 +706,14 @@ namespace Autodesk.Civil.TwelveD
                 _importOptions.LayerMatcher.FillListView(_lvLayerMasks);
                 Gio.OptionsImport = _importOptions;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this,
+                    ex.Message,
+                    Localizer.GetString("SUIImportFormCaption"),
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
+            }
         }
 
         private void _btnViewLog_Click(object sender, EventArgs e)
