@@ -304,7 +304,7 @@ public class DialogTests : IDisposable
     {
         var mask = typeof(ImportForm).GetMethod("CaselessRegexFromMask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
         foreach (var (text, name, match) in new[] { ("KERB##", "kerb22", true), ("KERB##", "Kerb1", false), ("f?nce", "Fence", true),
-                     ("f?nce", "Fennce", false), ("*22", "kerb22", true), ("Kerb", "Kerb1", false), ("kerb", "KERB", true) })
+                     ("f?nce", "Fennce", false), ("*22", "kerb22", true), ("Kerb", "Kerb1", false), ("kerb", "KERB", true), ("K1.5", "K105", false) })
             Assert.True(match == ((System.Text.RegularExpressions.Regex)mask.Invoke(null, new object[] { text })).IsMatch(name), text + " " + name);
     }
 

@@ -129,8 +129,8 @@ namespace Autodesk.Civil.TwelveD {
 				_modelContainer.Reader.Parser.Tokens.Clear();
 
 				_modelContainer.OnProgress += ReadProgressEventHandler;
-				_modelContainer.ReadSelected(default(BuildTargetType));
-				_modelContainer.OnProgress -= ReadProgressEventHandler;
+				try { _modelContainer.ReadSelected(default(BuildTargetType)); }
+				finally { _modelContainer.OnProgress -= ReadProgressEventHandler; }
 
 				_progressBar.Value = 0;
 			}
@@ -341,10 +341,10 @@ namespace Autodesk.Civil.TwelveD {
 
 		private static Regex CaselessRegexFromMask(string characterMask) {
 			if (string.IsNullOrEmpty(characterMask)) return new Regex("", RegexOptions.IgnoreCase);
-			var ptn = "^" + characterMask + "$";
+			var ptn = "^" + Regex.Escape(characterMask) + "$";
 			return ptn.IndexOf('#') == -1 && ptn.IndexOf('*') == -1 && ptn.IndexOf('?') == -1
 				? new Regex("\\b" + ptn + "\\b", RegexOptions.IgnoreCase)
-				: new Regex(ptn.Replace("#", "\\d").Replace("?", ".").Replace("*", ".*"), RegexOptions.IgnoreCase);
+				: new Regex(ptn.Replace("\\#", "\\d").Replace("\\?", ".").Replace("\\*", ".*"), RegexOptions.IgnoreCase);
 		}
 
 		private void ShowHelp() {
