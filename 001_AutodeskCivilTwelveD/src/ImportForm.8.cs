@@ -281,9 +281,10 @@ namespace Autodesk.Civil.TwelveD
                     }
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 transaction.Abort();
+                elm.CannotBuildReason = ex.Message;
                 hasPartialData = true;
             }
             finally
@@ -444,9 +445,10 @@ namespace Autodesk.Civil.TwelveD
                     }
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 transaction.Abort();
+                elm.CannotBuildReason = ex.Message;
                 hasPartialData = true;
             }
             finally
@@ -604,9 +606,10 @@ namespace Autodesk.Civil.TwelveD
                     }
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 transaction.Abort();
+                elm.CannotBuildReason = ex.Message;
                 hasPartialData = true;
             }
             finally
