@@ -420,6 +420,7 @@ namespace Autodesk.Civil.TwelveD
             if (appRegistrySubKey != null)
             {
                 filename = (string)appRegistrySubKey.GetValue("LayerLabelMaskFile");
+                appRegistrySubKey.Close();
             }
 
             if (string.IsNullOrEmpty(filename))
