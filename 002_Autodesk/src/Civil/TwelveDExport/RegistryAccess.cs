@@ -126,7 +126,8 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				if(  OpenOrCreateSubKey(hive, path) != null ) return true;
+				using( RegistryKey regSubKey = OpenOrCreateSubKey(hive, path) )
+					if(  regSubKey != null ) return true;
 			}
 			catch (System.Exception ex)
 			{
@@ -158,12 +159,16 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenSubKey(hive, path, true);
-				if(regSubKey == null)
-					return false;
-				if(OpenSubKey(hive, path + "\\" + nodeKey, true) == null)
-					return false;
-				regSubKey.DeleteSubKey(nodeKey);
+				using(RegistryKey regSubKey = OpenSubKey(hive, path, true))
+				{
+					if(regSubKey == null)
+						return false;
+					RegistryKey regNodeKey = OpenSubKey(hive, path + "\\" + nodeKey, true);
+					if(regNodeKey == null)
+						return false;
+					regNodeKey.Close();
+					regSubKey.DeleteSubKey(nodeKey);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -195,12 +200,16 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenSubKey(hive, path, true);
-				if(regSubKey == null)
-					return false;
-				if(OpenSubKey(hive, path + "\\" + nodeKey, true) == null)
-					return false;
-				regSubKey.DeleteSubKeyTree(nodeKey);
+				using(RegistryKey regSubKey = OpenSubKey(hive, path, true))
+				{
+					if(regSubKey == null)
+						return false;
+					RegistryKey regNodeKey = OpenSubKey(hive, path + "\\" + nodeKey, true);
+					if(regNodeKey == null)
+						return false;
+					regNodeKey.Close();
+					regSubKey.DeleteSubKeyTree(nodeKey);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -228,8 +237,9 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				if(OpenSubKey(hive, path, false) != null)
-					return true;
+				using(RegistryKey regSubKey = OpenSubKey(hive, path, false))
+					if(regSubKey != null)
+						return true;
 			}
 			catch (System.Exception ex)
 			{
@@ -264,11 +274,13 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenSubKey(hive, path, false);
-				if(regSubKey == null)
-					return null;
-				if(regSubKey.GetValue(nodeKey) != null)
-					return regSubKey.GetValue(nodeKey);
+				using(RegistryKey regSubKey = OpenSubKey(hive, path, false))
+				{
+					if(regSubKey == null)
+						return null;
+					if(regSubKey.GetValue(nodeKey) != null)
+						return regSubKey.GetValue(nodeKey);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -305,10 +317,12 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenOrCreateSubKey(hive, path);
-				if(regSubKey == null)
-					return false;
-				regSubKey.SetValue(nodeKey, nodeValue);
+				using(RegistryKey regSubKey = OpenOrCreateSubKey(hive, path))
+				{
+					if(regSubKey == null)
+						return false;
+					regSubKey.SetValue(nodeKey, nodeValue);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -345,10 +359,12 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenOrCreateSubKey(hive, path);
-				if(regSubKey == null)
-					return false;
-				regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.DWord);
+				using(RegistryKey regSubKey = OpenOrCreateSubKey(hive, path))
+				{
+					if(regSubKey == null)
+						return false;
+					regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.DWord);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -385,10 +401,12 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenOrCreateSubKey(hive, path);
-				if(regSubKey == null)
-					return false;
-				regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.QWord);
+				using(RegistryKey regSubKey = OpenOrCreateSubKey(hive, path))
+				{
+					if(regSubKey == null)
+						return false;
+					regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.QWord);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -425,10 +443,12 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenOrCreateSubKey(hive, path);
-				if(regSubKey == null)
-					return false;
-				regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.MultiString);
+				using(RegistryKey regSubKey = OpenOrCreateSubKey(hive, path))
+				{
+					if(regSubKey == null)
+						return false;
+					regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.MultiString);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -465,10 +485,12 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenOrCreateSubKey(hive, path);
-				if(regSubKey == null)
-					return false;
-				regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.ExpandString);
+				using(RegistryKey regSubKey = OpenOrCreateSubKey(hive, path))
+				{
+					if(regSubKey == null)
+						return false;
+					regSubKey.SetValue(nodeKey, (object)nodeValue, RegistryValueKind.ExpandString);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -500,12 +522,14 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenSubKey(hive, path, true);
-				if(regSubKey == null)
-					return false;
-				if(regSubKey.GetValue(nodeKey) == null)
-					return false;
-				regSubKey.DeleteValue(nodeKey);
+				using(RegistryKey regSubKey = OpenSubKey(hive, path, true))
+				{
+					if(regSubKey == null)
+						return false;
+					if(regSubKey.GetValue(nodeKey) == null)
+						return false;
+					regSubKey.DeleteValue(nodeKey);
+				}
 			}
 			catch (System.Exception ex)
 			{
@@ -539,11 +563,13 @@ namespace Autodesk.Civil.TwelveDExport
 		{
 			try
 			{
-				RegistryKey regSubKey = OpenSubKey(hive, path, false);
-				if(regSubKey == null)
-					return false;
-				if(regSubKey.GetValue(nodeKey) != null)
-					return true;
+				using(RegistryKey regSubKey = OpenSubKey(hive, path, false))
+				{
+					if(regSubKey == null)
+						return false;
+					if(regSubKey.GetValue(nodeKey) != null)
+						return true;
+				}
 			}
 			catch (System.Exception ex)
 			{
