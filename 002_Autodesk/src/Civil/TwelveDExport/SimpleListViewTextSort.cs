@@ -115,7 +115,7 @@ namespace Autodesk.Civil.TwelveDExport
             int lhsvalue = int.Parse(lhs, CultureInfo.InvariantCulture),
                 rhsvalue = int.Parse(rhs, CultureInfo.InvariantCulture);
 
-            return (lhsvalue - rhsvalue);
+            return lhsvalue.CompareTo(rhsvalue);
         }
     }
 
