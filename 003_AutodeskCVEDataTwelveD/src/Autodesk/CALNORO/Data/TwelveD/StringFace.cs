@@ -222,6 +222,7 @@ namespace Autodesk.CVE.Data.TwelveD
                         {
                             ErrorCondition = String.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token);
+                            done = true;
                             goto __get_out;
                         }
                         switch (threeDimensionalCoordinateStep)
@@ -309,7 +310,6 @@ namespace Autodesk.CVE.Data.TwelveD
         {
             /* Need the number of records that contain coordinates */
             int count = mRecords.Count;
-            if(IsClosed) { --count; }
             /* Defines the current coordinate set */
             double[] coords = new double[count * 3];
 
@@ -328,7 +328,6 @@ namespace Autodesk.CVE.Data.TwelveD
         {
             /* Need the number of records that contain coordinates */
             int count = mRecords.Count;
-            if (IsClosed) { --count; }
             /* Defines the current coordinate set */
             double[] coords = new double[count * 3];
 
