@@ -166,7 +166,7 @@ namespace Autodesk.CVE.Data.TwelveD
 
         public override double[] GetAbsCoordinateArray()
         {
-            return new double[] { Math.Abs(Center.X), Math.Abs(Center.Y), Math.Abs(Center.Z) };
+            return new double[] { Math.Abs(Center.X), Math.Abs(Center.Y), Center.Z };
         }
 
         public override double[] GetAbsCoordinateArray(double defaultZ)
