@@ -485,10 +485,10 @@ namespace Autodesk.CVE.Data.TwelveD
                 if (lookAheadValue == '\0')  // No quote before End of File.
                     return;
 
-                if (lookAheadValue == '\\') // Consume Escape character and check for escaped quote.
+                if (lookAheadValue == '\\') // Consume Escape character and check for escaped quote or backslash.
                 {
                     _consume();
-                    if (_lookAhead(0) == '"')
+                    if (_lookAhead(0) == '"' || _lookAhead(0) == '\\')
                     {
                         _consume();
                     }
