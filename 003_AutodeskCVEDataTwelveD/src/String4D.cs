@@ -515,7 +515,7 @@ namespace Autodesk.CVE.Data.TwelveD
                                 DataStartToken.Line,
                                 DataStartToken.Column);
                             parser.HandleUnexpectedToken(token, ErrorCondition);
-                            return true;
+                            return false;
                         }
                         switch (hasCoordinate)
                         {
