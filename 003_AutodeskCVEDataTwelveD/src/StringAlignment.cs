@@ -503,6 +503,7 @@ namespace Autodesk.CVE.Data.TwelveD
                         // A number token whose text will not convert stops the block read at once.
                         if (!token.ConvertToNumericalValue())
                         {
+                            killswitch = true;
                             ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token);
                             goto BREAK_1;
@@ -724,6 +725,7 @@ namespace Autodesk.CVE.Data.TwelveD
 
                         if (!token.ConvertToNumericalValue())
                         {
+                            killswitch = true;
                             ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token);
                             goto BREAK_1;
