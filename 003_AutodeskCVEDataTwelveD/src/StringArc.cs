@@ -50,8 +50,8 @@ namespace Autodesk.CVE.Data.TwelveD
 		public override bool IsSupported => true;
 
 		/// <summary>
-		/// Apply is called once with the centre only, so the area depends on Center alone and not
-		/// on Radius, Start or End.
+		/// Apply is called with the centre, Start, End and the corners of the circle's square of
+		/// side twice Radius, so the area covers the whole arc.
 		/// </summary>
 		public override Boundary Boundary2D
 		{
@@ -59,6 +59,11 @@ namespace Autodesk.CVE.Data.TwelveD
 			{
 				Boundary boundary = new Boundary();
 				boundary.Apply(Center);
+				boundary.Apply(Start);
+				boundary.Apply(End);
+				double r = Math.Abs(Radius);
+				boundary.Apply(new Vec3D(Center.X - r, Center.Y - r, Center.Z));
+				boundary.Apply(new Vec3D(Center.X + r, Center.Y + r, Center.Z));
 				return boundary;
 			}
 		}
