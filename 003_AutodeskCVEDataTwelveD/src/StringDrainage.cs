@@ -392,6 +392,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     }
                     else
                     {
+                        error = true;
                         ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"),
                             token2.RawValue, DataStartToken.Line, DataStartToken.Column);
                         parser.HandleUnexpectedToken(token2);
@@ -1039,6 +1040,7 @@ namespace Autodesk.CVE.Data.TwelveD
                         case "DATA":
                             if (!ReadPropertyControlData(reader, token3, ref record))
                             {
+                                error = true;
                                 token3.IsUnexpected = true;
                                 token3.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"),
                                     DataStartToken.Line, DataStartToken.Column);
@@ -1191,6 +1193,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     }
                     else
                     {
+                        error = true;
                         ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"),
                             token2.RawValue, DataStartToken.Line, DataStartToken.Column);
                         parser.HandleUnexpectedToken(token2);
