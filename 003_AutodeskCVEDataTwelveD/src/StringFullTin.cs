@@ -149,6 +149,7 @@ namespace Autodesk.CVE.Data.TwelveD
 
             _modelNames.Clear();
             _nulling.Clear();
+            _colors.Clear();
 
             base.Cleanup();
         }
@@ -800,6 +801,7 @@ namespace Autodesk.CVE.Data.TwelveD
                                 {
                                     ns.IsUnexpected = true;
                                     ns.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"), DataStartToken.Line, DataStartToken.Column);
+                                    encounteredEof = true;
                                     goto FinishReadInput;
                                 }
                                 break;
