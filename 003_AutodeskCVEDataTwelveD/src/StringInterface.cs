@@ -243,6 +243,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     case FormatTokenKind.Number:
                         if (!token.ConvertToNumericalValue())
                         {
+                            result = false;
                             ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken!.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token, ErrorCondition);
                             done = true;
