@@ -98,9 +98,10 @@ namespace Autodesk.CVE.Data.TwelveD
 
         public void Scan()
         {
-            // Cleanup only clears element attributes; models already in the list stay there, so a
-            // second Scan appends the new hierarchy after them.
+            // Cleanup only clears element attributes, so the list is emptied before a Scan adds
+            // the new hierarchy.
             Cleanup();
+            _models.Clear();
             _reader.Parser.ParseRoot();
             foreach(var model in _reader.Parser.GetModelHierarchy())
                 _models.Add(model);
@@ -126,11 +127,13 @@ namespace Autodesk.CVE.Data.TwelveD
             {
                 foreach (var elm in mdl.Elements.Where(e => e.IsSelected))
                 {
-                    // fPercent rises by one each time i times the step exceeds it, so there is at
-                    // most one report per element; with 4 selected elements the step is 25 and
-                    // reports go out at i = 1, 2, 3 carrying 0, 1 and 2.
+                    // fPercent moves to the whole percentage reached and then one past it each time
+                    // i times the step exceeds it, so there is at most one report per element and
+                    // per percent; with 4 selected elements the step is 25 and reports go out at
+                    // i = 1, 2, 3 carrying 25, 50 and 75.
                     if (i * fStackSafety > fPercent)
                     {
+                        fPercent = (float)Math.Floor(i * fStackSafety);
                         if (OnProgress != null)
                         {
                             OnProgress(this, new ReadProgressEventArgs(mdl, elm, (int)fPercent));
