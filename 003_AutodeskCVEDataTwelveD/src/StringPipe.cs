@@ -231,6 +231,7 @@ namespace Autodesk.CVE.Data.TwelveD
                         {
                             ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken!.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token);
+                            result = false;
                             done = true;
                             break;
                         }
