@@ -203,7 +203,9 @@ namespace Autodesk.CVE.Data.TwelveD {
     #region Constructors
 
     public StringPipeline () 
-      : base() { }
+      : base() {
+      Initialize();
+    }
 
     public StringPipeline (string name, FormatToken start, FormatToken end, double nullValue,
       BreaklineType breaklineType, string colorName, string styleName)
@@ -437,6 +439,7 @@ namespace Autodesk.CVE.Data.TwelveD {
 
           case FormatTokenKind.Number:
             if (token.ConvertToNumericalValue() == false) {
+              abort = true;
               ErrorCondition = string.Format ((Localizer.GetString("TokErrCorruptNumericalValueInStringData")),
                 token.RawValue, DataStartToken.Line, DataStartToken.Column);
               parser.HandleUnexpectedToken(token);
@@ -631,6 +634,7 @@ namespace Autodesk.CVE.Data.TwelveD {
           case FormatTokenKind.Number:
             spil1Token = null;
             if (token.ConvertToNumericalValue() == false) {
+              abort = true;
               ErrorCondition = string.Format (Localizer.GetString ("TokErrCorruptNumericalValueInStringData"),
                 token.RawValue, DataStartToken.Line, DataStartToken.Column);
               parser.HandleUnexpectedToken(token);
