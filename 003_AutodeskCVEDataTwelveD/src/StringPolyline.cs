@@ -137,6 +137,15 @@ namespace Autodesk.CVE.Data.TwelveD
             _records = new List<Record>();
         }
 
+        private bool LastRepeatsFirst()
+        {
+            int last = _records.Count - 1;
+            return last > 0
+                && _records[0].Coordinate.X == _records[last].Coordinate.X
+                && _records[0].Coordinate.Y == _records[last].Coordinate.Y
+                && _records[0].Coordinate.Z == _records[last].Coordinate.Z;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (!Disposed)
@@ -320,6 +329,7 @@ namespace Autodesk.CVE.Data.TwelveD
                         {
                             if (!token.ConvertToNumericalValue())
                             {
+                                encounteredErrors = true;
                                 ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"),
                                                  token.RawValue, DataStartToken.Line, DataStartToken.Column);
                                 parser.HandleUnexpectedToken(token);
@@ -424,7 +434,7 @@ namespace Autodesk.CVE.Data.TwelveD
         public override double[] GetCoordinateArray()
         {
             int count = _records.Count;
-            if (IsClosed)
+            if (IsClosed && LastRepeatsFirst())
                 --count;
 
             double[] coordinates = new double[count * 3];
@@ -446,7 +456,7 @@ namespace Autodesk.CVE.Data.TwelveD
         public override double[] GetCoordinateArray(double defaultZ)
         {
             int count = _records.Count;
-            if (IsClosed)
+            if (IsClosed && LastRepeatsFirst())
                 --count;
 
             double[] coordinates = new double[count * 3];
@@ -472,7 +482,7 @@ namespace Autodesk.CVE.Data.TwelveD
         public override double[] GetAbsCoordinateArray()
         {
             int count = _records.Count;
-            if (IsClosed)
+            if (IsClosed && LastRepeatsFirst())
                 --count;
 
             double[] coordinates = new double[count * 3];
@@ -494,7 +504,7 @@ namespace Autodesk.CVE.Data.TwelveD
         public override double[] GetAbsCoordinateArray(double defaultZ)
         {
             int count = _records.Count;
-            if (IsClosed)
+            if (IsClosed && LastRepeatsFirst())
                 --count;
 
             double[] coordinates = new double[count * 3];
