@@ -1204,6 +1204,7 @@ public class StringSuper : StringElement
                 case FormatTokenKind.Number:
                     if (!nextToken.ConvertToNumericalValue())
                     {
+                        haveError = true;
                         ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), nextToken.RawValue, DataStartToken.Line, DataStartToken.Column);
                         parser.HandleUnexpectedToken(nextToken);
                         goto Finished;
@@ -1327,6 +1328,7 @@ public class StringSuper : StringElement
                 case FormatTokenKind.Number:
                     if (!nextToken.ConvertToNumericalValue())
                     {
+                        haveError = true;
                         ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), nextToken.RawValue, DataStartToken.Line, DataStartToken.Column);
                         parser.HandleUnexpectedToken(nextToken);
                         goto Finished;
@@ -1529,6 +1531,7 @@ public class StringSuper : StringElement
                     if (!nextToken.ConvertToNumericalValue())
                     {
                         parser.HandleUnexpectedToken(nextToken, Localizer.GetString("TokErrNumberConversionFailure"));
+                        haveError = true;
                         goto Finished;
                     }
                     _radiusData!.Add(nextToken.NumericalValue);
@@ -2111,6 +2114,7 @@ public class StringSuper : StringElement
                             {
                                 continue;
                             }
+                            haveError = true;
                             nextToken.IsUnexpected = true;
                             nextToken.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"), DataStartToken.Line, DataStartToken.Column);
                             goto Finished;
@@ -2120,6 +2124,7 @@ public class StringSuper : StringElement
                             {
                                 continue;
                             }
+                            haveError = true;
                             nextToken.IsUnexpected = true;
                             nextToken.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"), DataStartToken.Line, DataStartToken.Column);
                             goto Finished;
@@ -2129,6 +2134,7 @@ public class StringSuper : StringElement
                             {
                                 continue;
                             }
+                            haveError = true;
                             nextToken.IsUnexpected = true;
                             nextToken.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"), DataStartToken.Line, DataStartToken.Column);
                             goto Finished;
@@ -2528,6 +2534,7 @@ public class StringSuper : StringElement
                             {
                                 continue;
                             }
+                            haveError = true;
                             nextToken.IsUnexpected = true;
                             nextToken.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"), DataStartToken.Line, DataStartToken.Column);
                             goto Finished;
