@@ -2608,7 +2608,7 @@ namespace Autodesk.CVE.Data.TwelveD
             {
                 rc[k] = _horizontalData.Data[j].X;
                 rc[k + 1] = _horizontalData.Data[j].Y;
-                rc[k + 2] = 0.0;
+                rc[k + 2] = defaultZ;
 
                 k += 3;
             }
