@@ -260,6 +260,7 @@ namespace Autodesk.CVE.Data.TwelveD
             _faces.Clear();
             _points.Clear();
             _modelNames.Clear();
+            _colors.Clear();
 
             base.Cleanup();
         }
@@ -901,6 +902,7 @@ namespace Autodesk.CVE.Data.TwelveD
                             {
                                 if (ReadModels(reader, token) == false)
                                 {
+                                    badInputListEncountered = true;
                                     token.IsUnexpected = true;
                                     token.ErrorCondition = string.Format(Localizer.GetString("TokErrFailedToReadStringData"), DataStartToken.Line, DataStartToken.Column);
                                     goto exitLoop;
