@@ -84,6 +84,17 @@ namespace Autodesk.CVE.Data.TwelveD
             else
             {
                 Initialize();
+                foreach (SerializationEntry entry in info)
+                {
+                    if (entry.Name == "callingAssembly")
+                    {
+                        CallingAssembly = entry.Value as string;
+                    }
+                    else if (entry.Name == "reason")
+                    {
+                        Reason = (TwelveDFormatExceptionReason)entry.Value;
+                    }
+                }
             }
         }
         /// <summary>
@@ -313,6 +324,7 @@ namespace Autodesk.CVE.Data.TwelveD
             if (info != null)
             {
                 info.AddValue("callingAssembly", this.CallingAssembly);
+                info.AddValue("reason", this.Reason);
             }
             base.GetObjectData(info, context);
         }
