@@ -161,7 +161,7 @@ public class TwelveDDrainageString : TwelveDElement
         {
             sb.AppendFormat("  {0} {1}\r\n", "breakline".PadRight(padLength), "line");
         }
-        sb.AppendFormat("  {0} {1}\r\n", "outfall".PadRight(padLength), Outfall);
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "  {0} {1}\r\n", "outfall".PadRight(padLength), Outfall);
         sb.AppendFormat("  {0} {1}\r\n", "flow_direction".PadRight(padLength), FlowDirection);
         sb.Append("\r\n");
         sb.Append("  data {\r\n");
@@ -172,7 +172,7 @@ public class TwelveDDrainageString : TwelveDElement
                 r.Coordinate.X.ToString("F8", System.Globalization.CultureInfo.InvariantCulture),
                 r.Coordinate.Y.ToString("F8", System.Globalization.CultureInfo.InvariantCulture),
                 r.Coordinate.Z.ToString("F8", System.Globalization.CultureInfo.InvariantCulture),
-                r.Radius, r.Bulge ? "1" : "0");
+                r.Radius.ToString(System.Globalization.CultureInfo.InvariantCulture), r.Bulge ? "1" : "0");
         }
         sb.Append("  }\r\n");
 
@@ -183,13 +183,13 @@ public class TwelveDDrainageString : TwelveDElement
             sb.AppendFormat("    {0} \"{1}\"\r\n", "name".PadRight(padLength), p.Name);
             sb.AppendFormat("    {0} \"{1}\"\r\n", "type".PadRight(padLength), p.TypeName);
             sb.AppendFormat("    {0} \"{1}\"\r\n", "road_name".PadRight(padLength), p.RoadName);
-            sb.AppendFormat("    {0} {1}\r\n", "road_chainage".PadRight(padLength), p.RoadChainage);
-            sb.AppendFormat("    {0} {1}\r\n", "diameter".PadRight(padLength), p.Diameter);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "road_chainage".PadRight(padLength), p.RoadChainage);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "diameter".PadRight(padLength), p.Diameter);
             sb.AppendFormat("    {0} {1}\r\n", "floating".PadRight(padLength), p.IsFloating ? "yes" : "no");
-            sb.AppendFormat("    {0} {1}\r\n", "hgl".PadRight(padLength), p.Hgl);
-            sb.AppendFormat("    {0} {1}\r\n", "chainage".PadRight(padLength), p.Chainage);
-            sb.AppendFormat("    {0} {1}\r\n", "ip".PadRight(padLength), p.Ip);
-            sb.AppendFormat("    {0} {1}\r\n", "ratio".PadRight(padLength), p.Ratio);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "hgl".PadRight(padLength), p.Hgl);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "chainage".PadRight(padLength), p.Chainage);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "ip".PadRight(padLength), p.Ip);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "ratio".PadRight(padLength), p.Ratio);
             sb.AppendFormat("    {0} {1}\r\n", "x".PadRight(padLength),
                 p.Coordinate.X.ToString("F8", System.Globalization.CultureInfo.InvariantCulture));
             sb.AppendFormat("    {0} {1}\r\n", "y".PadRight(padLength),
@@ -209,13 +209,13 @@ public class TwelveDDrainageString : TwelveDElement
             sb.Append("  pipe {\r\n");
             sb.AppendFormat("    {0} \"{1}\"\r\n", "name".PadRight(padLength), p.Name);
             sb.AppendFormat("    {0} \"{1}\"\r\n", "type".PadRight(padLength), p.TypeName);
-            sb.AppendFormat("    {0} {1}\r\n", "diameter".PadRight(padLength), p.Diameter);
-            sb.AppendFormat("    {0} {1}\r\n", "us_level".PadRight(padLength), p.UsLevel);
-            sb.AppendFormat("    {0} {1}\r\n", "ds_level".PadRight(padLength), p.DsLevel);
-            sb.AppendFormat("    {0} {1}\r\n", "us_hgl".PadRight(padLength), p.UsHgl);
-            sb.AppendFormat("    {0} {1}\r\n", "ds_hgl".PadRight(padLength), p.DsHgl);
-            sb.AppendFormat("    {0} {1}\r\n", "flow_velocity".PadRight(padLength), p.FlowVelocity);
-            sb.AppendFormat("    {0} {1}\r\n", "flow_volume".PadRight(padLength), p.FlowVolume);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "diameter".PadRight(padLength), p.Diameter);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "us_level".PadRight(padLength), p.UsLevel);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "ds_level".PadRight(padLength), p.DsLevel);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "us_hgl".PadRight(padLength), p.UsHgl);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "ds_hgl".PadRight(padLength), p.DsHgl);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "flow_velocity".PadRight(padLength), p.FlowVelocity);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1}\r\n", "flow_volume".PadRight(padLength), p.FlowVolume);
             if (p.AttributeContainer is { IsEmpty: false })
             {
                 sb.Append(p.AttributeContainer.AsString(4));
