@@ -92,6 +92,15 @@ namespace Autodesk.CVE.Data.TwelveDExport
                 throw new ArgumentNullException( Localizer.GetString( "ExceptionErrorArgumentInfoNull" ), Localizer.GetString( "ExceptionErrorSerializationInfoNull" ) );
             }
             this.Initialize();
+            foreach ( SerializationEntry entry in info )
+            {
+                if ( entry.Name == "callingAssembly" )
+                    CallingAssembly = entry.Value as string;
+                else if ( entry.Name == "errorReason" )
+                    _errorReason = (TwelveDErrorReason)entry.Value;
+                else if ( entry.Name == "lineNumber" )
+                    this.LineNumber = (long)entry.Value;
+            }
         }
         #endregion
 
@@ -516,6 +525,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
                 // Serialize the calling assembly information.
                 //
                 info.AddValue( "callingAssembly", CallingAssembly );
+                info.AddValue( "errorReason", _errorReason );
+                info.AddValue( "lineNumber", LineNumber );
                 #endregion
             }
 
