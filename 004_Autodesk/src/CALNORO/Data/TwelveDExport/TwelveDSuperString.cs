@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Globalization;
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 
@@ -273,7 +274,7 @@ public class TwelveDSuperString : TwelveDElement
         sb.Append("  data_3d {\r\n");
         for (int i = 0; i < numRecords; i++)
         {
-            sb.AppendFormat("    {0} {1} {2}\r\n", _records[i].X, _records[i].Y, _records[i].Z);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "    {0} {1} {2}\r\n", _records[i].X, _records[i].Y, _records[i].Z);
         }
         sb.Append("  }\r\n");
 
@@ -318,7 +319,7 @@ public class TwelveDSuperString : TwelveDElement
                     }
 
                     sb.Append("    attributes {\r\n");
-                    sb.AppendFormat("      real \"chainage\" {0}\r\n", temp);
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "      real \"chainage\" {0}\r\n", temp);
                     sb.Append("    }\r\n");
                 }
                 sb.Append("  }\r\n");
