@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -83,7 +84,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
 
             sb.Append("string super_alignment {\r\n");
             sb.AppendFormat("  name \"{0}\"\r\n", outputLabel);
-            sb.AppendFormat("  chainage {0}\r\n", chainageValue);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "  chainage {0}\r\n", chainageValue);
             sb.AppendFormat("  breakline {0}\r\n", "line");
             sb.AppendFormat("  closed {0}\r\n", "0");
             sb.AppendFormat("  valid_horizontal {0}\r\n", "true");
@@ -94,7 +95,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
 
             sb.Append("  horizontal_data {\r\n");
             sb.AppendFormat("    name \"{0}\"\r\n", outputLabel);
-            sb.AppendFormat("    chainage {0}\r\n", chainageValue);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "    chainage {0}\r\n", chainageValue);
             sb.AppendFormat("    breakline {0}\r\n", "line");
             sb.AppendFormat("    closed {0}\r\n\r\n", "0");
 
@@ -103,7 +104,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             {
                 sb.Append(_records[i].GetTangentPointOutputChunk());
             }
-            sb.AppendFormat("      {0} {1}\r\n", EndEasting, EndNorthing);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "      {0} {1}\r\n", EndEasting, EndNorthing);
             sb.Append("    }\r\n\r\n");
 
             sb.Append("    geometry_data {\r\n");
@@ -119,8 +120,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
             sb.Append("    }\r\n\r\n");
 
             sb.Append("    interval {\r\n");
-            sb.AppendFormat("      chord_arc {0}\r\n", ChordToArc);
-            sb.AppendFormat("      distance {0}\r\n", StationInterval);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "      chord_arc {0}\r\n", ChordToArc);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "      distance {0}\r\n", StationInterval);
             sb.Append("    }\r\n");
             sb.Append("  }\r\n\r\n");
 
