@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using Ignytion.Math.Core;
 
@@ -117,9 +118,9 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             var tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[0], StartNorthing[0]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[1], StartNorthing[1]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[2], StartNorthing[2]);
+            tangentPointChunk.AppendFormat(CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[0], StartNorthing[0]);
+            tangentPointChunk.AppendFormat(CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[1], StartNorthing[1]);
+            tangentPointChunk.AppendFormat(CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[2], StartNorthing[2]);
 
             return tangentPointChunk.ToString();
         }
