@@ -41,7 +41,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             }
 
             sb.AppendFormat("{0}    arc {1}\r\n", indentSpace, "{");
-            sb.AppendFormat("{0}      radius {1}{2}\r\n", indentSpace, sign, rad);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0}      radius {1}{2}\r\n", indentSpace, sign, rad);
             sb.AppendFormat("{0}      major {1}\r\n", indentSpace, "0");
             sb.AppendFormat("{0}    {1}\r\n", indentSpace, "}");
             return sb.ToString();
