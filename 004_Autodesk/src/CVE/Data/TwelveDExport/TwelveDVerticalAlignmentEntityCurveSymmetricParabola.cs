@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using Ignytion.Math.Core;
 
@@ -29,7 +30,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             {
                 chainageRoundedValue = Math.Round(Station[0], 7);
             }
-            sb.AppendFormat("{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
             return sb.ToString();
         }
 
@@ -37,8 +38,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             StringBuilder sb = new();
             sb.AppendFormat("{0}    parabola {1}\r\n", indentSpace, "{");
-            sb.AppendFormat("{0}      chainage {1}\r\n", indentSpace, PviStation);
-            sb.AppendFormat("{0}      height {1}\r\n", indentSpace, PviElevation);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}      chainage {1}\r\n", indentSpace, PviStation);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}      height {1}\r\n", indentSpace, PviElevation);
             sb.AppendFormat("{0}    {1}\r\n", indentSpace, "}");
             return sb.ToString();
         }
