@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using Ignytion.Math.Core;
 
@@ -25,7 +26,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             {
                 chainageRoundedValue = Math.Round(Station[0], 7);
             }
-            sb.AppendFormat("{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
             return sb.ToString();
         }
 
