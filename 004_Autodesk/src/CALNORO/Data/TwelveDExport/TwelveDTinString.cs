@@ -120,7 +120,7 @@ public class TwelveDTinString : TwelveDElement
         sb.Append("  points {\r\n");
         for (int i = 0; i < _points.Count; i++)
         {
-            sb.AppendFormat("    {0} {1} {2}\r\n", _points[i].X, _points[i].Y, _points[i].Z);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "    {0} {1} {2}\r\n", _points[i].X, _points[i].Y, _points[i].Z);
         }
         sb.Append("  }\r\n");
 

@@ -103,7 +103,7 @@ public abstract class TwelveDHorizontalAlignmentEntity
     {
         StringBuilder sb = new();
         sb.AppendFormat("      arc {0}\r\n", "{");
-        sb.AppendFormat("        radius {0}\r\n", signedRadius(radius, isClockwise));
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        radius {0}\r\n", signedRadius(radius, isClockwise));
         sb.AppendFormat("        major {0}\r\n", isGreaterThan180 ? "1" : "0");
         sb.AppendFormat("      {0}\r\n", "}");
         return sb.ToString();
@@ -125,12 +125,12 @@ public abstract class TwelveDHorizontalAlignmentEntity
         StringBuilder sb = new();
         sb.AppendFormat("      spiral {0}\r\n", "{");
         sb.AppendFormat("        type {0}\r\n", spiralType.ToString().ToLowerInvariant());
-        sb.AppendFormat("        l1 {0}\r\n", startLength);
-        sb.AppendFormat("        l2 {0}\r\n", startLength + length);
-        sb.AppendFormat("        r1 {0}\r\n", signedRadius(r1, turnsClockwise));
-        sb.AppendFormat("        r2 {0}\r\n", signedRadius(r2, turnsClockwise));
-        sb.AppendFormat("        a1 {0}\r\n", a1);
-        sb.AppendFormat("        a2 {0}\r\n", a2);
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        l1 {0}\r\n", startLength);
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        l2 {0}\r\n", startLength + length);
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        r1 {0}\r\n", signedRadius(r1, turnsClockwise));
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        r2 {0}\r\n", signedRadius(r2, turnsClockwise));
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        a1 {0}\r\n", a1);
+        sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "        a2 {0}\r\n", a2);
         sb.AppendFormat("        leading {0}\r\n", isLeading ? "1" : "0");
         sb.AppendFormat("      {0}\r\n", "}");
         return sb.ToString();

@@ -169,11 +169,11 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             StringBuilder tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", SpiralStartEasting[0], SpiralStartNorthing[0]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Arc1StartEasting, Arc1StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", SpiralStartEasting[1], SpiralStartNorthing[1]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Arc2StartEasting, Arc2StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", SpiralStartEasting[2], SpiralStartNorthing[2]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", SpiralStartEasting[0], SpiralStartNorthing[0]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Arc1StartEasting, Arc1StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", SpiralStartEasting[1], SpiralStartNorthing[1]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Arc2StartEasting, Arc2StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", SpiralStartEasting[2], SpiralStartNorthing[2]);
 
             return tangentPointChunk.ToString();
         }

@@ -208,12 +208,12 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             StringBuilder tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Spiral1StartEasting, Spiral1StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Arc1StartEasting, Arc1StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Spiral2StartEasting, Spiral2StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Spiral3StartEasting, Spiral3StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Arc2StartEasting, Arc2StartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", Spiral4StartEasting, Spiral4StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Spiral1StartEasting, Spiral1StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Arc1StartEasting, Arc1StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Spiral2StartEasting, Spiral2StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Spiral3StartEasting, Spiral3StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Arc2StartEasting, Arc2StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", Spiral4StartEasting, Spiral4StartNorthing);
 
             return tangentPointChunk.ToString();
         }

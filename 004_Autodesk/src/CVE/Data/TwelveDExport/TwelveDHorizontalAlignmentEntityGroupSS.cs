@@ -97,8 +97,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             var tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[0], StartNorthing[0]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[1], StartNorthing[1]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[0], StartNorthing[0]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[1], StartNorthing[1]);
 
             return tangentPointChunk.ToString();
         }

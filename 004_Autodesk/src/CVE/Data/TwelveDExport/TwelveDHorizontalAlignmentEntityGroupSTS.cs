@@ -113,9 +113,9 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             StringBuilder tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[0], StartNorthing[0]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[1], StartNorthing[1]);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting[2], StartNorthing[2]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[0], StartNorthing[0]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[1], StartNorthing[1]);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting[2], StartNorthing[2]);
 
             return tangentPointChunk.ToString();
         }

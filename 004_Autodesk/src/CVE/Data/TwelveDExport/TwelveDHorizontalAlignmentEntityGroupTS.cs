@@ -74,8 +74,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             StringBuilder tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", TangentInStartEasting, TangentInStartNorthing);
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", SpiralOutStartEasting, SpiralOutStartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", TangentInStartEasting, TangentInStartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", SpiralOutStartEasting, SpiralOutStartNorthing);
 
             return tangentPointChunk.ToString();
         }

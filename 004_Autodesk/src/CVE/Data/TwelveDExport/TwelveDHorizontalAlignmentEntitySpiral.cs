@@ -75,7 +75,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
         {
             StringBuilder tangentPointChunk = new StringBuilder();
 
-            tangentPointChunk.AppendFormat("      {0} {1}\r\n", StartEasting, StartNorthing);
+            tangentPointChunk.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "      {0} {1}\r\n", StartEasting, StartNorthing);
 
             return tangentPointChunk.ToString();
         }

@@ -68,7 +68,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
 
             sb.AppendFormat("{0}vertical_data {1}\r\n", indentSpace, "{");
             sb.AppendFormat("{0}  name \"{1}\"\r\n", indentSpace, outputLabel);
-            sb.AppendFormat("{0}  chainage {1}\r\n", indentSpace, chainageStart);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0}  chainage {1}\r\n", indentSpace, chainageStart);
             sb.AppendFormat("{0}  breakline {1}\r\n", indentSpace, "line");
             sb.AppendFormat("{0}  closed {1}\r\n", indentSpace, "0");
 
@@ -80,7 +80,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             {
                 sb.Append(_records[i].GetTangentPointOutputChunk(indentSpace));
             }
-            sb.AppendFormat("{0}      {1} {2}\r\n", indentSpace, chainageEnd, Elevation[1]);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0}      {1} {2}\r\n", indentSpace, chainageEnd, Elevation[1]);
             sb.AppendFormat("{0}  {1}\r\n", indentSpace, "}");
 
             sb.AppendFormat("{0}\r\n", indentSpace);
@@ -100,8 +100,8 @@ namespace Autodesk.CVE.Data.TwelveDExport
             sb.AppendFormat("{0}\r\n", indentSpace);
 
             sb.AppendFormat("{0}  interval {1}\r\n", indentSpace, "{");
-            sb.AppendFormat("{0}    chord_arc {1}\r\n", indentSpace, chordToArc);
-            sb.AppendFormat("{0}    distance {1}\r\n", indentSpace, stationInterval);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0}    chord_arc {1}\r\n", indentSpace, chordToArc);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0}    distance {1}\r\n", indentSpace, stationInterval);
 
             sb.AppendFormat("{0}  {1}\r\n", indentSpace, "}");
             sb.AppendFormat("{0}{1}\r\n\r\n", indentSpace, "}");

@@ -27,7 +27,7 @@ namespace Autodesk.CVE.Data.TwelveDExport
             {
                 chainageRoundedValue = Math.Round(Station[0], 7);
             }
-            sb.AppendFormat("{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
+            sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "{0}      {1} {2}\r\n", indentSpace, chainageRoundedValue, Elevation[0]);
             return sb.ToString();
         }
 
