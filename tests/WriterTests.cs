@@ -11,13 +11,17 @@ using ExportBreakline = Autodesk.CVE.Data.TwelveDExport.BreaklineType;
 
 public class WriterTests
 {
-    private static string Write(TwelveDModel model, List<int> progress = null)
+    private static string Write(TwelveDModel model, List<int> progress = null, string culture = "")
     {
         string path = Path.GetTempFileName();
         using var writer = new TwelveDWriter(path);
         writer.Data.AddModel(model);
         writer.OnWriteProgress += (s, e) => progress?.Add(e.Percentage);
-        writer.WriteData();
+        var thread = System.Threading.Thread.CurrentThread;
+        var current = thread.CurrentCulture;
+        thread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+        try { writer.WriteData(); }
+        finally { thread.CurrentCulture = current; }
         return path;
     }
 
@@ -44,8 +48,8 @@ public class WriterTests
         return alignment;
     }
 
-    [Fact]
-    public void WrittenModelIsReadBackWithItsNamesAndCoordinates()
+    [Theory, InlineData(""), InlineData("de-DE")]
+    public void WrittenModelIsReadBackWithItsNamesAndCoordinates(string culture)
     {
         var model = new TwelveDModel("DESIGN");
         var kerb = new TwelveDSuperString(new OptionString("KERB")) { Breakline = ExportBreakline.Line };
@@ -74,7 +78,7 @@ public class WriterTests
         model.AddElement(drainage);
         model.AddElement(Alignment("CL1", new TwelveDHorizontalAlignmentEntityTangent { Easting = new Vec3D(100, 0, 0), Northing = new Vec3D(200, 0, 0) }));
 
-        var read = Read(Write(model));
+        var read = Read(Write(model, culture: culture));
 
         Assert.Equal(new[] { "CL1", "KERB", "SURFACE", "DR1" }, read.Select(e => e.Name));
         Assert.Equal(new[] { new Vec3D(1000, 2000, 10.5), new Vec3D(1010, 2000.25, 11) }, ((StringSuper)read[1]).AllPoints);
