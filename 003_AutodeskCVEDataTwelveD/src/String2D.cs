@@ -367,6 +367,7 @@ namespace Autodesk.CVE.Data.TwelveD
                         {
                             if (!tok.ConvertToNumericalValue())
                             {
+                                inError = true;
                                 ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"),
                                     tok.RawValue,
                                     DataStartToken.Line,

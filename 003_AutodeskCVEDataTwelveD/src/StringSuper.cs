@@ -1433,6 +1433,7 @@ public class StringSuper : StringElement
                 case FormatTokenKind.Number:
                     if (!nextToken.ConvertToNumericalValue())
                     {
+                        haveError = true;
                         ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), nextToken.RawValue, DataStartToken.Line, DataStartToken.Column);
                         parser.HandleUnexpectedToken(nextToken);
                         goto Finished;
@@ -1611,6 +1612,7 @@ public class StringSuper : StringElement
                 case FormatTokenKind.Number:
                     if (!nextToken.ConvertToNumericalValue())
                     {
+                        haveError = true;
                         parser.HandleUnexpectedToken(nextToken, Localizer.GetString("TokErrNumberConversionFailure"));
                         goto Finished;
                     }

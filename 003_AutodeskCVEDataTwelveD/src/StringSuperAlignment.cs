@@ -1080,6 +1080,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     case FormatTokenKind.Number:
                         if (!number.ConvertToNumericalValue())
                         {
+                            failed = true;
                             ErrorCondition = String.Format(
                                 Localizer.GetString("TokErrCorruptNumericalValueInStringData"),
                                 number.RawValue,
@@ -1178,6 +1179,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     case FormatTokenKind.Number:
                         if (!number.ConvertToNumericalValue())
                         {
+                            failed = true;
                             ErrorCondition = String.Format(
                                 Localizer.GetString("TokErrCorruptNumericalValueInStringData"),
                                 number.RawValue,
@@ -2461,6 +2463,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     case FormatTokenKind.Number:
                         if (!avalue.ConvertToNumericalValue())
                         {
+                            failed = true;
                             parser.HandleUnexpectedToken(avalue,
                                 Localizer.GetString("TokErrNumberConversionFailure"));
                             goto done;

@@ -469,6 +469,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     {
                         if (!token.ConvertToNumericalValue())
                         {
+                            badPointListEncountered = true;
                             ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token); // calls StoreBadToken if required (quits on bad data)
                             goto exitLoop;
@@ -597,6 +598,7 @@ namespace Autodesk.CVE.Data.TwelveD
                     {
                         if (!token.ConvertToNumericalValue())
                         {
+                            badTriangleListEncountered = true;
                             ErrorCondition = string.Format(Localizer.GetString("TokErrCorruptNumericalValueInStringData"), token.RawValue, DataStartToken.Line, DataStartToken.Column);
                             parser.HandleUnexpectedToken(token); // calls StoreBadToken if required (quits on bad data)
                             goto exitLoop;
