@@ -105,12 +105,12 @@ namespace Autodesk.Civil.TwelveD
 
 		private bool BuildPlotFrame( CVE.Data.TwelveD.StringModel mdl, CVE.Data.TwelveD.StringPlot elm )
 		{
-			var tmA = elm.TopMargin * ( elm.Scale / 1000.0 );
-			var tmB = elm.BottomMargin * ( elm.Scale / 1000.0 );
-			var tmC = elm.LeftMargin * ( elm.Scale / 1000.0 );
-			var tmD = elm.RightMargin * ( elm.Scale / 1000.0 );
-			var ptW = elm.Width * ( elm.Scale / 1000.0 );
-			var ptH = elm.Height * ( elm.Scale / 1000.0 );
+			var topMargin = elm.TopMargin * ( elm.Scale / 1000.0 );
+			var bottomMargin = elm.BottomMargin * ( elm.Scale / 1000.0 );
+			var leftMargin = elm.LeftMargin * ( elm.Scale / 1000.0 );
+			var rightMargin = elm.RightMargin * ( elm.Scale / 1000.0 );
+			var frameWidth = elm.Width * ( elm.Scale / 1000.0 );
+			var frameHeight = elm.Height * ( elm.Scale / 1000.0 );
 
 			var zAxis = new Vector3d( 0.0, 0.0, 1.0 );
 			var pointOrig = new Point3d( elm.OriginX, elm.OriginY, Gio.OptionsImport.DefaultZ );
@@ -130,9 +130,9 @@ namespace Autodesk.Civil.TwelveD
 
 				var pt3dCol = new Point3dCollection();
 
-				var pt0 = new Point3d( elm.OriginX, elm.OriginY + ptH, Gio.OptionsImport.DefaultZ );
-				var pt1 = new Point3d( elm.OriginX + ptW, elm.OriginY + ptH, Gio.OptionsImport.DefaultZ );
-				var pt2 = new Point3d( elm.OriginX + ptW, elm.OriginY, Gio.OptionsImport.DefaultZ );
+				var pt0 = new Point3d( elm.OriginX, elm.OriginY + frameHeight, Gio.OptionsImport.DefaultZ );
+				var pt1 = new Point3d( elm.OriginX + frameWidth, elm.OriginY + frameHeight, Gio.OptionsImport.DefaultZ );
+				var pt2 = new Point3d( elm.OriginX + frameWidth, elm.OriginY, Gio.OptionsImport.DefaultZ );
 				var pt3 = new Point3d( elm.OriginX, elm.OriginY, Gio.OptionsImport.DefaultZ );
 
 				pt0 = pt0.RotateBy( rot, zAxis, pointOrig );
@@ -157,10 +157,10 @@ namespace Autodesk.Civil.TwelveD
 
 				var pt3dColB = new Point3dCollection();
 
-				var pt00 = new Point3d( elm.OriginX + tmC, elm.OriginY + ptH - tmA, Gio.OptionsImport.DefaultZ );
-				var pt11 = new Point3d( elm.OriginX + ptW - tmD, elm.OriginY + ptH - tmA, Gio.OptionsImport.DefaultZ );
-				var pt22 = new Point3d( elm.OriginX + ptW - tmD, elm.OriginY + tmB, Gio.OptionsImport.DefaultZ );
-				var pt33 = new Point3d( elm.OriginX + tmC, elm.OriginY + tmB, Gio.OptionsImport.DefaultZ );
+				var pt00 = new Point3d( elm.OriginX + leftMargin, elm.OriginY + frameHeight - topMargin, Gio.OptionsImport.DefaultZ );
+				var pt11 = new Point3d( elm.OriginX + frameWidth - rightMargin, elm.OriginY + frameHeight - topMargin, Gio.OptionsImport.DefaultZ );
+				var pt22 = new Point3d( elm.OriginX + frameWidth - rightMargin, elm.OriginY + bottomMargin, Gio.OptionsImport.DefaultZ );
+				var pt33 = new Point3d( elm.OriginX + leftMargin, elm.OriginY + bottomMargin, Gio.OptionsImport.DefaultZ );
 
 				pt00 = pt00.RotateBy( rot, zAxis, pointOrig );
 				pt11 = pt11.RotateBy( rot, zAxis, pointOrig );
