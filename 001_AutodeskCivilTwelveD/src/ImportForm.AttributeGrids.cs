@@ -207,12 +207,11 @@ namespace Autodesk.Civil.TwelveD
             if (dgvSender.IsCurrentCellInEditMode)
                 return;
 
-            // The flag is true for ordinary rows and false for the new-entry row, so the menu
-            // items are disabled only on that new row.
-            bool isNewRow = !dgvSender.Rows[e.RowIndex].IsNewRow;
+            // The menu items are disabled only on the new-entry row.
+            bool isExistingRow = !dgvSender.Rows[e.RowIndex].IsNewRow;
             foreach (ToolStripItem item in dataGridViewMenuStrip.Items)
             {
-                item.Enabled = isNewRow;
+                item.Enabled = isExistingRow;
             }
 
             DataGridViewCell cell = dgvSender.Rows[e.RowIndex].Cells[e.ColumnIndex];

@@ -448,14 +448,14 @@ namespace Autodesk.Civil.TwelveD {
 			while (true) {
 				var nameWithCounter = surfaceName + string.Format(CultureInfo.InvariantCulture, "_{0,4:0000}", counter);
 
-				var unique = false;
+				var taken = false;
 				for (var i = 0; i < Gio.BelretecDoc.Surfaces.Count; i++) {
 					if (String.Compare(Gio.BelretecDoc.Surfaces[i].Name, nameWithCounter, true, CultureInfo.InvariantCulture) != 0) continue;
-					unique = true;
+					taken = true;
 					break;
 				}
 
-				if (!unique) return nameWithCounter;
+				if (!taken) return nameWithCounter;
 
 				counter++;
 			}

@@ -231,10 +231,10 @@ namespace Autodesk.CVE.Data.TwelveDExport
 
                 for (int elementIndex = 0; elementIndex < twelveDModel.ElementCount; elementIndex++)
                 {
-                    var tweleveDElement = twelveDModel[elementIndex];
+                    var twelveDElement = twelveDModel[elementIndex];
                     // Each element is handled in exactly one pass: horizontal alignments here, and
                     // all other elements in the second loop.
-                    if (tweleveDElement.ElementType != TwelveDElementType.TwelveDSuperAlignmentStringHorizontal)
+                    if (twelveDElement.ElementType != TwelveDElementType.TwelveDSuperAlignmentStringHorizontal)
                     {
                         continue;
                     }
@@ -242,12 +242,12 @@ namespace Autodesk.CVE.Data.TwelveDExport
                     // The percentage is worked out from the count of written elements, so the
                     // last element reports exactly 100.
                     currentCount++;
-                    FireWriteProgressEvent((int)(currentCount * 100L / totalElementCount), twelveDModel.Name, tweleveDElement.Name);
+                    FireWriteProgressEvent((int)(currentCount * 100L / totalElementCount), twelveDModel.Name, twelveDElement.Name);
 
                     // The flag is set on each element right before it writes, so a change to
                     // ExportUpperCase between calls to WriteData takes effect.
-                    tweleveDElement.OutputUpperCase = ExportUpperCase;
-                    tweleveDElement.Write(_fileWriter);
+                    twelveDElement.OutputUpperCase = ExportUpperCase;
+                    twelveDElement.Write(_fileWriter);
                 }
             }
 
@@ -267,18 +267,18 @@ namespace Autodesk.CVE.Data.TwelveDExport
 
                 for (int elementIndex = 0; elementIndex < twelveDModel.ElementCount; elementIndex++)
                 {
-                    var tweleveDElement = twelveDModel[elementIndex];
+                    var twelveDElement = twelveDModel[elementIndex];
                     // skip horizontal alignments, already done them
-                    if (tweleveDElement.ElementType == TwelveDElementType.TwelveDSuperAlignmentStringHorizontal)
+                    if (twelveDElement.ElementType == TwelveDElementType.TwelveDSuperAlignmentStringHorizontal)
                     {
                         continue;
                     }
 
                     currentCount++;
-                    FireWriteProgressEvent((int)(currentCount * 100L / totalElementCount), twelveDModel.Name, tweleveDElement.Name);
+                    FireWriteProgressEvent((int)(currentCount * 100L / totalElementCount), twelveDModel.Name, twelveDElement.Name);
 
-                    tweleveDElement.OutputUpperCase = ExportUpperCase;
-                    tweleveDElement.Write(_fileWriter);
+                    twelveDElement.OutputUpperCase = ExportUpperCase;
+                    twelveDElement.Write(_fileWriter);
                 }
             }
 
