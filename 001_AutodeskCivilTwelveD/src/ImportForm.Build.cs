@@ -518,53 +518,53 @@ namespace Autodesk.Civil.TwelveD
         private IList<int[]> GenerateTinSurfaceBreaklines(StringTin elm)
         {
             const int triSides = 3;
-            int sigDist = 10000;
-            var allLines = new List<int[]>(elm.Faces.Count * triSides);
-            var realLines = new List<int[]>(elm.Faces.Count * triSides);
+            int progressInterval = 10000;
+            var distinctEdges = new List<int[]>(elm.Faces.Count * triSides);
+            var faceEdges = new List<int[]>(elm.Faces.Count * triSides);
 
             for (int i = 0; i < elm.Faces.Count; i++)
             {
-                realLines.Add([elm.Faces[i].IndexA, elm.Faces[i].IndexB]);
-                realLines.Add([elm.Faces[i].IndexB, elm.Faces[i].IndexC]);
-                realLines.Add([elm.Faces[i].IndexC, elm.Faces[i].IndexA]);
+                faceEdges.Add([elm.Faces[i].IndexA, elm.Faces[i].IndexB]);
+                faceEdges.Add([elm.Faces[i].IndexB, elm.Faces[i].IndexC]);
+                faceEdges.Add([elm.Faces[i].IndexC, elm.Faces[i].IndexA]);
             }
 
-            realLines.TrimExcess();
+            faceEdges.TrimExcess();
             var sigs = new Hashtable();
 
-            for (int i = 0; i < realLines.Count; i++)
+            for (int i = 0; i < faceEdges.Count; i++)
             {
 
                 // If the signature doesn't exist, add it
                 // otherwise, throw it out.
-                string sig = CreateBreaklineEdgeSignature(elm.Points, realLines[i]);
+                string sig = CreateBreaklineEdgeSignature(elm.Points, faceEdges[i]);
                 if (!sigs.ContainsKey(sig))
                 {
                     sigs.Add(sig, i);
-                    allLines.Add(realLines[i]);
+                    distinctEdges.Add(faceEdges[i]);
                 }
 
-                if (i % sigDist == 0)
+                if (i % progressInterval == 0)
                 {
-                    _statusLabel.Text = string.Format(Localizer.GetString("MSGCreatingEdgesFor"), allLines.Count, elm.Name);
+                    _statusLabel.Text = string.Format(Localizer.GetString("MSGCreatingEdgesFor"), distinctEdges.Count, elm.Name);
                     System.Windows.Forms.Application.DoEvents();
                 }
             }
 
-            allLines.TrimExcess();
+            distinctEdges.TrimExcess();
 
             sigs.Clear();
-            realLines.Clear();
+            faceEdges.Clear();
 
-            return allLines;
+            return distinctEdges;
         }
         private IList<int[]> GenerateFullTinSurfaceBreaklines(StringFullTin elm)
         {
             const int triSides = 3;
-            int sigDist = 10000;
+            int progressInterval = 10000;
             int enabledCount = elm.Nulling.Count(c => !c);
-            var allLines = new List<int[]>(enabledCount * triSides);
-            var realLines = new List<int[]>(enabledCount * triSides);
+            var distinctEdges = new List<int[]>(enabledCount * triSides);
+            var faceEdges = new List<int[]>(enabledCount * triSides);
 
             for (int i = 0; i < elm.Faces.Count; i++)
             {
@@ -573,39 +573,39 @@ namespace Autodesk.Civil.TwelveD
                 if (!enabled)
                     continue;
 
-                realLines.Add([elm.Faces[i].IndexA, elm.Faces[i].IndexB]);
-                realLines.Add([elm.Faces[i].IndexB, elm.Faces[i].IndexC]);
-                realLines.Add([elm.Faces[i].IndexC, elm.Faces[i].IndexA]);
+                faceEdges.Add([elm.Faces[i].IndexA, elm.Faces[i].IndexB]);
+                faceEdges.Add([elm.Faces[i].IndexB, elm.Faces[i].IndexC]);
+                faceEdges.Add([elm.Faces[i].IndexC, elm.Faces[i].IndexA]);
             }
 
-            realLines.TrimExcess();
+            faceEdges.TrimExcess();
             var sigs = new Hashtable();
 
-            for (int i = 0; i < realLines.Count; i++)
+            for (int i = 0; i < faceEdges.Count; i++)
             {
 
                 // If the signature doesn't exist, add it
                 // otherwise, throw it out.
-                string sig = CreateBreaklineEdgeSignature(elm.Points, realLines[i]);
+                string sig = CreateBreaklineEdgeSignature(elm.Points, faceEdges[i]);
                 if (!sigs.ContainsKey(sig))
                 {
                     sigs.Add(sig, i);
-                    allLines.Add(realLines[i]);
+                    distinctEdges.Add(faceEdges[i]);
                 }
 
-                if (i % sigDist == 0)
+                if (i % progressInterval == 0)
                 {
-                    _statusLabel.Text = string.Format(Localizer.GetString("MSGCreatingEdgesFor"), allLines.Count, elm.Name);
+                    _statusLabel.Text = string.Format(Localizer.GetString("MSGCreatingEdgesFor"), distinctEdges.Count, elm.Name);
                     System.Windows.Forms.Application.DoEvents();
                 }
             }
 
-            allLines.TrimExcess();
+            distinctEdges.TrimExcess();
 
             sigs.Clear();
-            realLines.Clear();
+            faceEdges.Clear();
 
-            return allLines;
+            return distinctEdges;
         }
 
         private ObjectId CreateEdgeBreakline(StringModel model, StringElement element, ImportOptions options, Vec3D coordA, Vec3D coordB, string layerName)
