@@ -7,7 +7,6 @@ using System.ComponentModel;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
-using CAFE = Autodesk.AutoCAD.Runtime.Exception;
 using Cad = Autodesk.AutoCAD.ApplicationServices.Core;
 using cDb = Autodesk.AutoCAD.DatabaseServices;
 using cGm = Autodesk.AutoCAD.Geometry;
@@ -545,19 +544,19 @@ namespace Autodesk.Civil.TwelveD
 
 					switch (Gio.OptionsImport.PreferredPointDataIndex)
 					{
-						case 1:
+						case PreferredPointDataPointData:
 							if (elm.PointData.Count >= visiblePointsIndices.Count)
 							{
 								pdStr = elm.PointData[visiblePointsIndices[i2 - 1]];
 							}
 							break;
-						case 2:
+						case PreferredPointDataTextValue:
 							if (!string.IsNullOrEmpty(elm.VertexTextValue))
 							{
 								pdStr = elm.VertexTextValue;
 							}
 							break;
-						case 3:
+						case PreferredPointDataTextData:
 							if (elm.VertexTextData.Count >= visiblePointsIndices.Count)
 							{
 								pdStr = elm.VertexTextData[visiblePointsIndices[i2 - 1]];

@@ -13,7 +13,7 @@ namespace Autodesk.Civil.TwelveD
 {
   public partial class ImportForm : Form
   {
-    #region step "Options"
+    #region Options
     /// <summary>
     /// Save data from options to registry
     /// </summary>
