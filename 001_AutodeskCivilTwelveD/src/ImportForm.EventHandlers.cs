@@ -72,14 +72,14 @@ namespace Autodesk.Civil.TwelveD
                 {
                     if (_selectedModel != null)
                     {
-                        SelectElements(_selectedModel, _tstbElementMask.Text, true, 3);
+                        SelectElements(_selectedModel, _tstbElementMask.Text, true, ImageIndexElementOkSelected);
                         UpdateModelSelectionStatus(_selectedModel);
                         StatusModelDetails(_selectedModel);
                     }
                 }
                 else // all
                 {
-                    SelectElements(_tstbElementMask.Text, true, 3);
+                    SelectElements(_tstbElementMask.Text, true, ImageIndexElementOkSelected);
                 }
             }
         }
@@ -92,14 +92,14 @@ namespace Autodesk.Civil.TwelveD
                 {
                     if (_selectedModel != null)
                     {
-                        SelectElements(_selectedModel, _tstbElementMask.Text, false, 2);
+                        SelectElements(_selectedModel, _tstbElementMask.Text, false, ImageIndexElementOk);
                         UpdateModelSelectionStatus(_selectedModel);
                         StatusModelDetails(_selectedModel);
                     }
                 }
                 else // all
                 {
-                    SelectElements(_tstbElementMask.Text, false, 2);
+                    SelectElements(_tstbElementMask.Text, false, ImageIndexElementOk);
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace Autodesk.Civil.TwelveD
         {
             if (_selectedModel != null)
             {
-                SelectElements(_selectedModel, true, 3);
+                SelectElements(_selectedModel, true, ImageIndexElementOkSelected);
                 UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);
             }
@@ -188,7 +188,7 @@ namespace Autodesk.Civil.TwelveD
         {
             if (_selectedModel != null)
             {
-                SelectElements(_selectedModel, false, 2);
+                SelectElements(_selectedModel, false, ImageIndexElementOk);
                 UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);
             }
@@ -198,7 +198,7 @@ namespace Autodesk.Civil.TwelveD
         {
             if (_selectedModel != null)
             {
-                SelectElements(_selectedModel, true, 3);
+                SelectElements(_selectedModel, true, ImageIndexElementOkSelected);
                 UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);
             }
@@ -208,7 +208,7 @@ namespace Autodesk.Civil.TwelveD
         {
             if (_selectedModel != null)
             {
-                SelectElements(_selectedModel, false, 2);
+                SelectElements(_selectedModel, false, ImageIndexElementOk);
                 UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);
             }
@@ -216,12 +216,12 @@ namespace Autodesk.Civil.TwelveD
 
         private void _miSelectAllModels_Click(object sender, EventArgs e)
         {
-            SelectElements(true, 3);
+            SelectElements(true, ImageIndexElementOkSelected);
         }
 
         private void _miDeselectAllModels_Click(object sender, EventArgs e)
         {
-            SelectElements(false, 2);
+            SelectElements(false, ImageIndexElementOk);
         }
 
         private void _lvModels_ColumnClick(object sender, ColumnClickEventArgs e)
@@ -235,11 +235,11 @@ namespace Autodesk.Civil.TwelveD
             {
                 if (_selectedModel.IsSelected)
                 {
-                    SelectElements(_selectedModel, false, 2);
+                    SelectElements(_selectedModel, false, ImageIndexElementOk);
                 }
                 else
                 {
-                    SelectElements(_selectedModel, true, 3);
+                    SelectElements(_selectedModel, true, ImageIndexElementOkSelected);
                 }
                 UpdateModelSelectionStatus(_selectedModel);
                 StatusModelDetails(_selectedModel);

@@ -158,14 +158,14 @@ namespace Autodesk.Civil.TwelveD {
 			if (!mdl.IsValid) li.ForeColor = Color.LightGray;
 
 			switch (mdl.Status) {
-				case StringModelStatus.Ok: li.ImageIndex = 5; break;
+				case StringModelStatus.Ok: li.ImageIndex = ImageIndexModelOk; break;
 				case StringModelStatus.AllUnsupported:
-					li.ImageIndex = 2;
+					li.ImageIndex = ImageIndexModelUnsupported;
 					li.ForeColor = _unsupportedModelColor;
 					break;
-				case StringModelStatus.AllInvalid: li.ImageIndex = 1; break;
-				case StringModelStatus.Mixed: li.ImageIndex = 3; break;
-				case StringModelStatus.Empty: li.ImageIndex = 0; break;
+				case StringModelStatus.AllInvalid: li.ImageIndex = ImageIndexModelInvalid; break;
+				case StringModelStatus.Mixed: li.ImageIndex = ImageIndexModelMixed; break;
+				case StringModelStatus.Empty: li.ImageIndex = ImageIndexModelEmpty; break;
 			}
 
 			if (mdl.IsSelected) li.ImageIndex++;
@@ -188,11 +188,11 @@ namespace Autodesk.Civil.TwelveD {
 			var elementListItem = new ListViewItem(elm.Name);
 			elementListItem.SubItems.Add(elm.ElementType.ToLocalizedName());
 			elementListItem.Tag = elm;
-			elementListItem.ImageIndex = 2;
-			if (!elm.IsSupported) { elementListItem.ForeColor = Color.LightGray; elementListItem.ImageIndex = 1; }
-			if (!elm.IsValid) { elementListItem.ForeColor = Color.LightGray; elementListItem.ImageIndex = 0; }
+			elementListItem.ImageIndex = ImageIndexElementOk;
+			if (!elm.IsSupported) { elementListItem.ForeColor = Color.LightGray; elementListItem.ImageIndex = ImageIndexElementUnsupported; }
+			if (!elm.IsValid) { elementListItem.ForeColor = Color.LightGray; elementListItem.ImageIndex = ImageIndexElementInvalid; }
 
-			if (elm.IsSelected) { elementListItem.Checked = true; elementListItem.ImageIndex = 3; } else elementListItem.Checked = false;
+			if (elm.IsSelected) { elementListItem.Checked = true; elementListItem.ImageIndex = ImageIndexElementOkSelected; } else elementListItem.Checked = false;
 
 			elm.ListItem = elementListItem;
 			return elementListItem;
