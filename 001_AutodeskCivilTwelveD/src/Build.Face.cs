@@ -9,7 +9,7 @@ public partial class ImportForm
 {
     private bool BuildFace(StringModel mdl, StringFace elm)
     {
-        bool result = false;
+        bool failed = false;
         Database db =
             Application.DocumentManager.MdiActiveDocument.Database;
         using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -56,21 +56,21 @@ public partial class ImportForm
                         AssignExtendedData(faceId, mdl, elm, Gio.OptionsImport) == false)
                     {
                         elm.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
-                        result = true;
+                        failed = true;
                     }
                 }
                 else
                 {
                     tr.Abort();
-                    result = true;
+                    failed = true;
                 }
             }
             catch
             {
                 tr.Abort();
-                result = true;
+                failed = true;
             }
         }
-        return !result;
+        return !failed;
     }
 }

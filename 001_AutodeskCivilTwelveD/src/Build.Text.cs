@@ -18,7 +18,7 @@ public partial class ImportForm
 
     private bool BuildText(StringModel mdl, StringText elm)
     {
-        bool result = false;
+        bool failed = false;
         Database db =
             Application.DocumentManager.MdiActiveDocument.Database;
         using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -51,21 +51,21 @@ public partial class ImportForm
                         AssignExtendedData(textId, mdl, elm, Gio.OptionsImport) == false)
                     {
                         elm.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
-                        result = true;
+                        failed = true;
                     }
                 }
                 else
                 {
                     tr.Abort();
-                    result = true;
+                    failed = true;
                 }
             }
             catch
             {
                 tr.Abort();
-                result = true;
+                failed = true;
             }
         }
-        return !result;
+        return !failed;
     }
 }

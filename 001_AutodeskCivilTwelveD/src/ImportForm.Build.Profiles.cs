@@ -22,7 +22,7 @@ namespace Autodesk.Civil.TwelveD
 	{
 		private bool BuildProfile(r12.StringModel mdl, r12.StringSuperAlignment elm, ObjectId alignmentId, string layerName)
 		{
-			bool rc = false;
+			bool failed = false;
 			var activeDocument = Civil.ApplicationServices.CivilApplication.ActiveDocument;
 			cTr.Transaction tr = Cad.Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction();
 			try
@@ -177,17 +177,17 @@ namespace Autodesk.Civil.TwelveD
 			catch (System.Exception)
 			{
 				tr.Abort();
-				rc = true;
+				failed = true;
 			}
 			finally
 			{
 				tr.Dispose();
 			}
-			return !rc;
+			return !failed;
 		}
 		private bool BuildProfile(r12.StringModel mdl, r12.StringAlignment elm, ObjectId alignmentId, string layerName)
 		{
-			bool rc = false;
+			bool failed = false;
 			var activeDocument = Civil.ApplicationServices.CivilApplication.ActiveDocument;
 			cTr.Transaction tr = Cad.Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction();
 			try
@@ -292,17 +292,17 @@ namespace Autodesk.Civil.TwelveD
 			catch (System.Exception)
 			{
 				tr.Abort();
-				rc = true;
+				failed = true;
 			}
 			finally
 			{
 				tr.Dispose();
 			}
-			return !rc;
+			return !failed;
 		}
 		private bool BuildProfile(r12.StringModel mdl, r12.StringPipeline elm, ObjectId alignmentId, string layerName)
 		{
-			bool rc = false;
+			bool failed = false;
 			var activeDocument = Civil.ApplicationServices.CivilApplication.ActiveDocument;
 			cTr.Transaction tr = Cad.Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction();
 			try
@@ -407,13 +407,13 @@ namespace Autodesk.Civil.TwelveD
 			catch (System.Exception)
 			{
 				tr.Abort();
-				rc = true;
+				failed = true;
 			}
 			finally
 			{
 				tr.Dispose();
 			}
-			return !rc;
+			return !failed;
 		}
 		// Helper to make a unique name within a list of already existing names
 		private string MakeNameUnique(List<string> existingNames, string newName)

@@ -152,7 +152,7 @@ namespace Autodesk.Civil.TwelveD
 
         private bool BuildGenericString3D(StringModel mdl, StringElement elm)
         {
-            bool ret = false;
+            bool failed = false;
 
             Database acCurDb = Application.DocumentManager.MdiActiveDocument.Database;
             Transaction tr = acCurDb.TransactionManager.StartTransaction();
@@ -189,25 +189,25 @@ namespace Autodesk.Civil.TwelveD
                     if (!AssignExtendedData(acObjId, mdl, elm, Gio.OptionsImport))
                     {
                         elm.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
-                        ret = true;
+                        failed = true;
                     }
                 }
             }
             catch (Exception ex)
             {
                 tr.Abort();
-                ret = true;
+                failed = true;
             }
             finally
             {
                 tr.Dispose();
             }
-            return !ret;
+            return !failed;
         }
 
         private bool BuildArc(StringModel mdl, StringArc elm)
         {
-            bool ret = false;
+            bool failed = false;
 
             Database acCurDb = Application.DocumentManager.MdiActiveDocument.Database;
             Transaction tr = acCurDb.TransactionManager.StartTransaction();
@@ -241,25 +241,25 @@ namespace Autodesk.Civil.TwelveD
                     if (!AssignExtendedData(acObjId, mdl, elm, Gio.OptionsImport))
                     {
                         elm.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
-                        ret = true;
+                        failed = true;
                     }
                 }
             }
             catch (Exception ex)
             {
                 tr.Abort();
-                ret = true;
+                failed = true;
             }
             finally
             {
                 tr.Dispose();
             }
-            return !ret;
+            return !failed;
         }
 
         private bool BuildCircle(StringModel mdl, StringCircle elm)
         {
-            bool ret = false;
+            bool failed = false;
 
             Database acCurDb = Application.DocumentManager.MdiActiveDocument.Database;
             Transaction tr = acCurDb.TransactionManager.StartTransaction();
@@ -284,20 +284,20 @@ namespace Autodesk.Civil.TwelveD
                     if (!AssignExtendedData(acObjId, mdl, elm, Gio.OptionsImport))
                     {
                         elm.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
-                        ret = true;
+                        failed = true;
                     }
                 }
             }
             catch (Exception ex)
             {
                 tr.Abort();
-                ret = true;
+                failed = true;
             }
             finally
             {
                 tr.Dispose();
             }
-            return !ret;
+            return !failed;
         }
 
         private bool BuildFeature(StringModel mdl, StringFeature elm)
@@ -610,7 +610,7 @@ namespace Autodesk.Civil.TwelveD
 
         private ObjectId CreateEdgeBreakline(StringModel model, StringElement element, ImportOptions options, Vec3D coordA, Vec3D coordB, string layerName)
         {
-            var ret = false;
+            var failed = false;
 
             var id = ObjectId.Null;
 
@@ -634,21 +634,21 @@ namespace Autodesk.Civil.TwelveD
                     if (!AssignExtendedData(id, model, element, options))
                     {
                         element.CannotBuildReason = Localizer.GetString("ErrFailedToAssignExtendedData");
-                        ret = true;
+                        failed = true;
                     }
                 }
             }
             catch
             {
                 trans.Abort();
-                ret = true;
+                failed = true;
             }
             finally
             {
                 trans.Dispose();
             }
 
-            return (!ret) ? id : ObjectId.Null;
+            return (!failed) ? id : ObjectId.Null;
         }
 
         private bool AddBreaklinesToSurface(ObjectId[] breaklineIds, Autodesk.BELRETEC.Interop.Land.IBelretecTinSurface surface)
