@@ -294,10 +294,10 @@ namespace Autodesk.Civil.TwelveD
   // Contains the user options for the point group importer, which need over-writing depending on selected import format
   public class ImportOptions
   {  
-    private string _fileName;
-    public string SourceDataFileName      { get { return _fileName; } set { _fileName = value; } } // 12da file  
-    private string _displayfileName;
-    public string SelectedFileName        { get { return _displayfileName; }      set { _displayfileName = value; } }
+    private string _sourceDataFileName;
+    public string SourceDataFileName      { get { return _sourceDataFileName; } set { _sourceDataFileName = value; } } // 12da file  
+    private string _selectedFileName;
+    public string SelectedFileName        { get { return _selectedFileName; }      set { _selectedFileName = value; } }
     public string PointFilesPath          { get; set; }       // Path where point files are located 
 
     private bool _ignoreDuplicateElements = false;
@@ -363,7 +363,7 @@ namespace Autodesk.Civil.TwelveD
     // Returns true if the options differ in a way that requires a new scan
     public bool RequiresScan(ImportOptions options)
     {
-      if (string.Compare(options._fileName,_fileName,true,System.Globalization.CultureInfo.InvariantCulture) != 0) return true;
+      if (string.Compare(options._sourceDataFileName,_sourceDataFileName,true,System.Globalization.CultureInfo.InvariantCulture) != 0) return true;
       if (options._ignoreDuplicateElements != _ignoreDuplicateElements) return true;
       if (options._ignoreOrphanElements != _ignoreOrphanElements) return true;
       if (options._ignoreNamelessElements != _ignoreNamelessElements) return true;

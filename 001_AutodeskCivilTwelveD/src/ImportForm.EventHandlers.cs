@@ -578,9 +578,9 @@ namespace Autodesk.Civil.TwelveD
             Gio.ActiveEditor.WriteMessage(string.Format(System.Globalization.CultureInfo.InvariantCulture, "\n" + Localizer.GetString("MSGImportFinished") + "\n", Gio.SelectedFileName));
             _statusLabel.Text = string.Format(Localizer.GetString("MSGImportFinished"), Gio.SelectedFileName);
 
-            // reset options if not any errors
+            // close the dialog if there were no errors
 
-            bool resetOptions = false;
+            bool closeDialog = false;
 
             // view log button colours
             int invalidElements = _modelContainer.Models.SelectMany(mdl => mdl.Elements)
@@ -591,19 +591,19 @@ namespace Autodesk.Civil.TwelveD
                 _btnViewLog.ForeColor = System.Drawing.Color.DarkRed;
                 _btnViewLog.BackColor = System.Drawing.Color.LightSalmon;
 
-                string temp = "";
+                string message = "";
                 if (invalidElements + _buildFailureCount > 0)
                 {
-                    temp += string.Format(Localizer.GetString("SUIMsgImportCompleteWithErrors"), invalidElements + _buildFailureCount, _modelContainer.NumberOfSelectedElements) + "\n";
+                    message += string.Format(Localizer.GetString("SUIMsgImportCompleteWithErrors"), invalidElements + _buildFailureCount, _modelContainer.NumberOfSelectedElements) + "\n";
                 }
                 else // if elements had warnings, but overall import was completed
                 {
-                    temp += string.Format(Localizer.GetString("SUIMsgImportCompleteWithWarnings"), _modelContainer.Reader.Parser.BadTokens.Count) + "\n";
+                    message += string.Format(Localizer.GetString("SUIMsgImportCompleteWithWarnings"), _modelContainer.Reader.Parser.BadTokens.Count) + "\n";
 
                 }
 
                 if (MessageBox.Show(
-                    temp + Localizer.GetString("SUIMsgSeeLogQuestion"),
+                    message + Localizer.GetString("SUIMsgSeeLogQuestion"),
                     Localizer.GetString("SUIImportFormCaption"),
                     MessageBoxButtons.YesNo,
                     MessageBoxIcon.Warning) == DialogResult.Yes)
@@ -618,7 +618,7 @@ namespace Autodesk.Civil.TwelveD
                     Localizer.GetString("SUIImportFormCaption"),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Information);
-                resetOptions = true;
+                closeDialog = true;
             }
 
             _btnCancel.Enabled = true;
@@ -631,7 +631,7 @@ namespace Autodesk.Civil.TwelveD
             GC.WaitForPendingFinalizers();
 
             // close dialog if no errors
-            if (resetOptions)
+            if (closeDialog)
             {
                 this.Close();
             }
