@@ -156,11 +156,10 @@ namespace Autodesk.Civil.TwelveD
         }
 
         /// <summary>
-        /// Rebuilds the grid with two columns. The text column gets strHeaderColA and the combo
-        /// column gets strHeaderColC, despite the parameter order. Each combo cell stores the int
-        /// enum key and displays its label.
+        /// Rebuilds the grid with two columns. The text column gets nameColumnHeader and the combo
+        /// column gets comboColumnHeader. Each combo cell stores the int enum key and displays its label.
         /// </summary>
-        private void setDataGridColumns(DataGridView myDataGridView, Enum myEnum, string strHeaderColC, string strHeaderColA)
+        private void setDataGridColumns(DataGridView myDataGridView, Enum myEnum, string comboColumnHeader, string nameColumnHeader)
         {
             myDataGridView.Columns.Clear();
 
@@ -171,17 +170,17 @@ namespace Autodesk.Civil.TwelveD
             myDataGridView.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
             myDataGridView.SelectionMode = DataGridViewSelectionMode.CellSelect;
             var nameColumn = new DataGridViewTextBoxColumn();
-            nameColumn.HeaderText = strHeaderColA;
+            nameColumn.HeaderText = nameColumnHeader;
             nameColumn.Width = 125;
             nameColumn.Name = "NameColumn";
             nameColumn.MaxInputLength = 253;
             var itemsColumn = new DataGridViewComboBoxColumn();
-            itemsColumn.HeaderText = strHeaderColC;
+            itemsColumn.HeaderText = comboColumnHeader;
             itemsColumn.Name = "ValueColumn";
             itemsColumn.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
 
-            var structurePropertyKeyValues = GetEnumAsDictionary(myEnum);
-            itemsColumn.DataSource = new BindingSource(structurePropertyKeyValues, null);
+            var propertyKeyValues = GetEnumAsDictionary(myEnum);
+            itemsColumn.DataSource = new BindingSource(propertyKeyValues, null);
             itemsColumn.DisplayMember = "Value";
             itemsColumn.ValueMember = "Key";
 

@@ -199,11 +199,11 @@ namespace Autodesk.Civil.TwelveD
                                     }
                                 }
 
-                                Point3d POI = new Point3d(CalculatePointOfIntersection(startPoint.ToArray(), endPoint.ToArray(), tangentStart, tangentEnd, 100000));
+                                Point3d pointOfIntersection = new Point3d(CalculatePointOfIntersection(startPoint.ToArray(), endPoint.ToArray(), tangentStart, tangentEnd, 100000));
 
                                 double length = spiralEntity.L2-spiralEntity.L1;
 
-                                prev = align.Entities.AddFixedSpiral(prev?.EntityId ?? 0, startPoint, POI, Math.Abs(startRadius), Math.Abs(endRadius), length, clockWise, spiralType);
+                                prev = align.Entities.AddFixedSpiral(prev?.EntityId ?? 0, startPoint, pointOfIntersection, Math.Abs(startRadius), Math.Abs(endRadius), length, clockWise, spiralType);
 
                                 break;
                         }

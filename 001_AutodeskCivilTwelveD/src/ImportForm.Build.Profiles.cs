@@ -489,7 +489,7 @@ namespace Autodesk.Civil.TwelveD
 				}
 			}
 
-			if (c3dNetwork == (Autodesk.Civil.DatabaseServices.Network)null)
+			if (c3dNetwork == null)
 			{
 				var networkId = Autodesk.Civil.DatabaseServices.Network.Create(Civil.ApplicationServices.CivilApplication.ActiveDocument, ref networkName);
 				c3dNetwork = tm.GetObject(networkId, OpenMode.ForWrite) as Autodesk.Civil.DatabaseServices.Network;

@@ -267,7 +267,7 @@ namespace Autodesk.Civil.TwelveD
       cellAttribTypes.DataSource = new BindingSource(oDict, null);
       cellAttribTypes.DisplayMember = "Value";
       cellAttribTypes.ValueMember = "Key";
-      cellAttribTypes.Value = (int)intTargetProperty;
+      cellAttribTypes.Value = intTargetProperty;
       toReturn.Cells.Add(cellAttribTypes);
 
       return toReturn;

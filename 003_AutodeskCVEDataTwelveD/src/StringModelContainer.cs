@@ -109,11 +109,11 @@ namespace Autodesk.CVE.Data.TwelveD
 
         public int ReadSelected(BuildTargetType buildTarget)
         {
-            var nElms = NumberOfSelectedElements;
+            var selectedCount = NumberOfSelectedElements;
             float fPercent = 0;
             // Percentage step per element; with 0 selected elements it becomes float infinity, the
             // loops do nothing and only the two bracketing events are raised.
-            float fStackSafety = 100.0f / nElms;
+            float percentPerElement = 100.0f / selectedCount;
 
             if (OnProgress != null)
             {
@@ -131,9 +131,9 @@ namespace Autodesk.CVE.Data.TwelveD
                     // i times the step exceeds it, so there is at most one report per element and
                     // per percent; with 4 selected elements the step is 25 and reports go out at
                     // i = 1, 2, 3 carrying 25, 50 and 75.
-                    if (i * fStackSafety > fPercent)
+                    if (i * percentPerElement > fPercent)
                     {
-                        fPercent = (float)Math.Floor(i * fStackSafety);
+                        fPercent = (float)Math.Floor(i * percentPerElement);
                         if (OnProgress != null)
                         {
                             OnProgress(this, new ReadProgressEventArgs(mdl, elm, (int)fPercent));
