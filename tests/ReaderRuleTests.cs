@@ -66,6 +66,8 @@ public class ReaderRuleTests
         var c = ReaderFile.Scan("STRING 3d { NAME O }\nMODEL M\nSTRING 3d { DATA { 1 2 3 } }\nSTRING 3d { NAME A }\nSTRING 3d { NAME A }\n",
             orphans, nameless, duplicates);
         Assert.Equal(layout, Layout(c));
+        c.Scan();
+        Assert.Equal(layout, Layout(c));
     }
 
     [Theory]

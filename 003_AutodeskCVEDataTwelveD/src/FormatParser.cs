@@ -771,6 +771,8 @@ namespace Autodesk.CVE.Data.TwelveD
 			// when inline scan results from the root content are not explicitly set and strings are
 			// available for processing.
 			_currentRootBreaklineType = BreaklineType.None;
+			// Strings before the first MODEL of this run have no current model.
+			_currentModel = null;
 			// Each ParseRoot run restarts the root defaults from the configured properties. Root
 			// NULL, COLOUR, STYLE and BREAKLINE keywords found later change them only for the
 			// strings that come after those keywords.
