@@ -74,6 +74,8 @@ public class ReaderRuleTests
     [InlineData("STRING 3d { NAME s }", "ElmErrStringHasNoRecords")]
     [InlineData("STRING 3d { NAME s DATA { 1 2 3 } }", "ElmErrStringFewerThanTwoRecords")]
     [InlineData("STRING 3d { NAME s BREAKLINE point DATA { 1 2 3 } }", "")]
+    [InlineData("STRING super { NAME s CLOSED \"\" DATA_3D { 0 0 1  5 0 2 } }", "")]
+    [InlineData("STRING super { NAME s MAJOR_DATA { \"\" 1 } DATA_3D { 0 0 1  5 0 2 } }", "")]
     [InlineData("TIN { NAME s POINTS { 0 0 0  1 0 0 } TRIANGLES { 1 2 3 } }", "ElmErrStringFewerThanThreeRecords")]
     [InlineData("STRING drainage { NAME s DATA { 0 0 10 0 0 } PIT { X 0 Y 0 Z 10 TYPE MH DIAMETER 1 } }", "ElmErrStringHasNoPipes")]
     public void StringsWithTooFewRecordsCarryTheirErrorCondition(string text, string error)

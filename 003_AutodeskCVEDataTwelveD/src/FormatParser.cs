@@ -1139,8 +1139,8 @@ namespace Autodesk.CVE.Data.TwelveD
 
 			// Only the first character decides, after upper-casing. "true", "T" and "1" give true,
 			// while "False", "f" and "0" give false. Any other first character, for example "YES",
-			// leaves BooleanValue unchanged, yet the pair is still accepted and consumed.
-			switch (valueToken.RawValue.ToUpperInvariant()[0])
+			// or an empty value leaves BooleanValue unchanged, yet the pair is still accepted and consumed.
+			switch (valueToken.RawValue.ToUpperInvariant().FirstOrDefault())
 			{
 				case 'F':
 				case '0':
@@ -1180,7 +1180,7 @@ namespace Autodesk.CVE.Data.TwelveD
 			// Only the first character decides: "left" or "L" gives false, and "Right" or "r"
 			// gives true. Any other value leaves BooleanValue as it was, and the pair is still
 			// accepted.
-			switch (valueToken.RawValue.ToUpperInvariant()[0])
+			switch (valueToken.RawValue.ToUpperInvariant().FirstOrDefault())
 			{
 				case 'L':
 					{

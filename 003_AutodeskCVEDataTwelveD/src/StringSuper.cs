@@ -1,6 +1,7 @@
 using Ignytion.Math.Core;
 using Ignytion.Math.Geometry2D;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace Autodesk.CVE.Data.TwelveD;
@@ -1698,7 +1699,7 @@ public class StringSuper : StringElement
                         parser.HandleUnexpectedToken(nextToken, Localizer.GetString("TokErrNotStringConvertible"));
                         goto Finished;
                     }
-                    switch (nextToken.RawValue.ToUpperInvariant()[0])
+                    switch (nextToken.RawValue.ToUpperInvariant().FirstOrDefault())
                     {
                         case '0':
                         case 'F':

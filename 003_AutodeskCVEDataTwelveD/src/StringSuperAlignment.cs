@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ignytion.Math;
 using Ignytion.Math.Core;
 
@@ -2547,7 +2548,7 @@ namespace Autodesk.CVE.Data.TwelveD
                             goto done;
                         }
 
-                        switch (word.RawValue.ToUpperInvariant()[0])
+                        switch (word.RawValue.ToUpperInvariant().FirstOrDefault())
                         {
                             case '0':
                             case 'F':
